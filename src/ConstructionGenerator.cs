@@ -1,0 +1,678 @@
+using UnityEngine;
+
+/// <summary>
+/// Places ancient landmarks on free land tiles. All four generators share cController.RNG, so the
+/// call order fixes which tiles a given seed produces.
+/// </summary>
+public class ConstructionGenerator : MonoBehaviour
+{
+	public ConstructionController cController;
+	public WorldMapGenerator mapGen;
+	public WorldMapFeaturesController wmfController;
+	
+    /// <summary>
+    /// Each pass places at most 1 monolith, 3 obelisks, 3 temples and 1 tower, so rMultiplier 2
+    /// gives at most 16 landmarks. Zero or a negative value places nothing.
+    /// </summary>
+    public void GenerateConstructions(int rMultiplier)
+	{
+		// The order matters for more than the RNG stream: later placements are checked against
+		// every landmark already added, so reordering changes which tiles stay free.
+		for(int i = 0; i < rMultiplier; i++)
+		{
+			GenerateMonolith();
+			GenerateObelisks();
+			GenerateTemples();
+			GenerateTower();
+		}
+	}
+	
+	void GenerateMonolith()
+	{
+		int pSX = 0;
+		int pSY = 0;
+		bool pSF = false;
+		int count = 0;
+		
+		// This makes up to 50 random tries. If every try hits water, ice, a settlement or a
+		// landmark, the monolith is skipped and a log line is written instead.
+		while(!pSF && count < 50)
+		{
+			pSF = true;
+			count++;
+			// The upper bound of Random.Next is exclusive, so X ranges from 0 to mapWidth - 2. The
+			// last column and the last row are never picked, and a map 1 tile wide would throw.
+			pSX = cController.RNG.Next(0, mapGen.mapWidth - 1);
+			pSY = cController.RNG.Next(0, mapGen.mapHeight - 1);
+			
+			//determine if potential search position is possible
+			if(mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Glacier ||
+				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.IceSheet ||
+				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Lake ||
+				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.OpenOcean ||
+				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.ShallowSea)
+			{
+				// Water and ice tiles are rejected before the faction and landmark scans, so those
+				// scans run only for land tiles.
+				pSF = false;
+				
+			}
+			else
+			{
+				//go thru factions
+				foreach(Faction tF in wmfController.fController.Factions)
+				{
+					//cap
+					if(tF.FactionCapital.XCoord == pSX && tF.FactionCapital.YCoord == pSY)
+					{
+						// A capital tile is taken. Breaking the faction loop here skips the
+						// settlement lists, because pSF is already false.
+						pSF = false;
+						break;
+					}
+					//cities
+					foreach(Settlement tC in tF.FactionCities)
+					{
+						if(tC.XCoord == pSX && tC.YCoord == pSY)
+						{
+							pSF = false;
+							break;
+						}
+					}
+					// The inner break only leaves the city loop, so this check is what stops the
+					// scan after a city match.
+					if(!pSF)
+						break;
+					//villages
+					foreach(Settlement tV in tF.FactionVillages)
+					{
+						if(tV.XCoord == pSX && tV.YCoord == pSY)
+						{
+							pSF = false;
+							break;
+						}
+					}
+					if(!pSF)
+						break;
+					//outposts
+					foreach(Settlement tO in tF.FactionOutposts)
+					{
+						if(tO.XCoord == pSX && tO.YCoord == pSY)
+						{
+							pSF = false;
+							break;
+						}
+					}
+					if(!pSF)
+						break;
+				}
+				
+				//if still valid, check for constructions
+				if(pSF)
+				{
+					//loop thru monoliths
+					foreach(ConstructionTile tM in cController.Monoliths)
+					{
+						// Every landmark type is checked, not just monoliths, so no two landmarks
+						// ever share a tile.
+						if(tM.CoordX == pSX && tM.CoordY == pSY)
+						{
+							pSF = false;
+							break;
+						}
+					}
+					
+					//if still valid, loop thru obelisks
+					if(pSF)
+					{
+						foreach(ConstructionTile tO in cController.Obelisk)
+						{
+							if(tO.CoordX == pSX && tO.CoordY == pSY)
+							{
+								pSF = false;
+								break;
+							}
+						}
+						
+						//if still valid loop thru temples
+						if(pSF)
+						{
+							foreach(ConstructionTile tT in cController.Temples)
+							{
+								if(tT.CoordX == pSX && tT.CoordY == pSY)
+								{
+									pSF = false;
+									break;
+								}
+							}
+							
+							//if still valid loop thru towers
+							if(pSF)
+							{
+								foreach(ConstructionTile tC in cController.Towers)
+								{
+									if(tC.CoordX == pSX && tC.CoordY == pSY)
+									{
+										pSF = false;
+										break;
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+		
+		// The count < 50 test is stricter than the loop exit: a tile found valid on the 50th try
+		// still fails it, so only 49 tries can actually place a landmark.
+		if(pSF && count < 50)
+		{
+			ConstructionTile tC = new ConstructionTile();
+			tC.CoordX = pSX;
+			tC.CoordY = pSY;
+			tC.ConType = ConstructionTile.ConstructionType.Monolith;
+			tC.BelongsTo = "Ancient Monolithic Stone Structure";
+			tC.Description = "Ancient Monolithic Stone Structure";
+			tC.RType = ConstructionTile.RoadType.NotARoad;
+			tC.RDirection = ConstructionTile.RoadDirection.NotARoad;
+			// If no class matches this type with NotARoad, SpritePath is left unset. A matching
+			// class with an empty SpritePaths array makes Next(0, 0) return 0, and the index then
+			// throws.
+			for(int i = 0; i < cController.classes.Length; i++)
+			{
+				if(cController.classes[i].conType == tC.ConType && cController.classes[i].rType == tC.RType)
+				{
+					//get a random sprite for this construction type
+					int tR = cController.RNG.Next(0, cController.classes[i].SpritePaths.Length);
+					tC.SpritePath = cController.classes[i].SpritePaths[tR];
+					break;
+				}
+			}
+			cController.Monoliths.Add(tC);
+		}
+		else
+		{
+			Debug.Log("No Valid Coordinates Found");
+		}
+	}
+	
+	void GenerateObelisks()
+	{
+		// Three attempts run on every call, and each one searches on its own. A failed attempt
+		// does not give a later attempt more tries.
+		for(int i = 0; i < 3; i++)
+		{
+			int pSX = 0;
+			int pSY = 0;
+			bool pSF = false;
+			int count = 0;
+			
+			while(!pSF && count < 50)
+			{
+				pSF = true;
+				count++;
+				pSX = cController.RNG.Next(0, mapGen.mapWidth - 1);
+				pSY = cController.RNG.Next(0, mapGen.mapHeight - 1);
+				
+				//determine if potential search position is possible
+				if(mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Glacier ||
+					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.IceSheet ||
+					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Lake ||
+					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.OpenOcean ||
+					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.ShallowSea)
+				{
+					pSF = false;
+					
+				}
+				else
+				{
+					//go thru factions
+					foreach(Faction tF in wmfController.fController.Factions)
+					{
+						//cap
+						if(tF.FactionCapital.XCoord == pSX && tF.FactionCapital.YCoord == pSY)
+						{
+							pSF = false;
+							break;
+						}
+						//cities
+						foreach(Settlement tC in tF.FactionCities)
+						{
+							if(tC.XCoord == pSX && tC.YCoord == pSY)
+							{
+								pSF = false;
+								break;
+							}
+						}
+						if(!pSF)
+							break;
+						//villages
+						foreach(Settlement tV in tF.FactionVillages)
+						{
+							if(tV.XCoord == pSX && tV.YCoord == pSY)
+							{
+								pSF = false;
+								break;
+							}
+						}
+						if(!pSF)
+							break;
+						//outposts
+						foreach(Settlement tO in tF.FactionOutposts)
+						{
+							if(tO.XCoord == pSX && tO.YCoord == pSY)
+							{
+								pSF = false;
+								break;
+							}
+						}
+						if(!pSF)
+							break;
+					}
+					
+					//if still valid, check for constructions
+					if(pSF)
+					{
+						//loop thru monoliths
+						foreach(ConstructionTile tM in cController.Monoliths)
+						{
+							if(tM.CoordX == pSX && tM.CoordY == pSY)
+							{
+								pSF = false;
+								break;
+							}
+						}
+						
+						//if still valid, loop thru obelisks
+						if(pSF)
+						{
+							// This list also holds the obelisks placed earlier in the same loop,
+							// so the three obelisks never stack.
+							foreach(ConstructionTile tO in cController.Obelisk)
+							{
+								if(tO.CoordX == pSX && tO.CoordY == pSY)
+								{
+									pSF = false;
+									break;
+								}
+							}
+							
+							//if still valid loop thru temples
+							if(pSF)
+							{
+								foreach(ConstructionTile tT in cController.Temples)
+								{
+									if(tT.CoordX == pSX && tT.CoordY == pSY)
+									{
+										pSF = false;
+										break;
+									}
+								}
+								
+								//if still valid loop thru towers
+								if(pSF)
+								{
+									foreach(ConstructionTile tC in cController.Towers)
+									{
+										if(tC.CoordX == pSX && tC.CoordY == pSY)
+										{
+											pSF = false;
+											break;
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+			
+			// With count < 50 in the test, a tile found valid on the 50th try is dropped here as
+			// well.
+			if(pSF && count < 50)
+			{
+				ConstructionTile tO = new ConstructionTile();
+				tO.CoordX = pSX;
+				tO.CoordY = pSY;
+				tO.ConType = ConstructionTile.ConstructionType.Obelisk;
+				tO.BelongsTo = "Ancient Magic Obelisk";
+				tO.Description = "Ancient Magic Obelisk";
+				tO.RType = ConstructionTile.RoadType.NotARoad;
+				tO.RDirection = ConstructionTile.RoadDirection.NotARoad;
+				for(int j = 0; j < cController.classes.Length; j++)
+				{
+					if(cController.classes[j].conType == tO.ConType && cController.classes[j].rType == tO.RType)
+					{
+						//get a random sprite for this construction type
+						int tR = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
+						tO.SpritePath = cController.classes[j].SpritePaths[tR];
+						break;
+					}
+				}
+				cController.Obelisk.Add(tO);
+			}
+			else
+			{
+				Debug.Log("No Valid Coordinates Found");
+			}
+		}
+	}
+	
+	void GenerateTemples()
+	{
+		// Three attempts on every call, with the same rules and limits as the obelisk attempts.
+		for(int i = 0; i < 3; i++)
+		{
+			int pSX = 0;
+			int pSY = 0;
+			bool pSF = false;
+			int count = 0;
+			
+			while(!pSF && count < 50)
+			{
+				pSF = true;
+				count++;
+				pSX = cController.RNG.Next(0, mapGen.mapWidth - 1);
+				pSY = cController.RNG.Next(0, mapGen.mapHeight - 1);
+				
+				//determine if potential search position is possible
+				if(mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Glacier ||
+					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.IceSheet ||
+					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Lake ||
+					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.OpenOcean ||
+					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.ShallowSea)
+				{
+					pSF = false;
+					
+				}
+				else
+				{
+					//go thru factions
+					foreach(Faction tF in wmfController.fController.Factions)
+					{
+						//cap
+						if(tF.FactionCapital.XCoord == pSX && tF.FactionCapital.YCoord == pSY)
+						{
+							pSF = false;
+							break;
+						}
+						//cities
+						foreach(Settlement tC in tF.FactionCities)
+						{
+							if(tC.XCoord == pSX && tC.YCoord == pSY)
+							{
+								pSF = false;
+								break;
+							}
+						}
+						if(!pSF)
+							break;
+						//villages
+						foreach(Settlement tV in tF.FactionVillages)
+						{
+							if(tV.XCoord == pSX && tV.YCoord == pSY)
+							{
+								pSF = false;
+								break;
+							}
+						}
+						if(!pSF)
+							break;
+						//outposts
+						foreach(Settlement tO in tF.FactionOutposts)
+						{
+							if(tO.XCoord == pSX && tO.YCoord == pSY)
+							{
+								pSF = false;
+								break;
+							}
+						}
+						if(!pSF)
+							break;
+					}
+					
+					//if still valid, check for constructions
+					if(pSF)
+					{
+						//loop thru monoliths
+						foreach(ConstructionTile tM in cController.Monoliths)
+						{
+							if(tM.CoordX == pSX && tM.CoordY == pSY)
+							{
+								pSF = false;
+								break;
+							}
+						}
+						
+						//if still valid, loop thru obelisks
+						if(pSF)
+						{
+							foreach(ConstructionTile tO in cController.Obelisk)
+							{
+								if(tO.CoordX == pSX && tO.CoordY == pSY)
+								{
+									pSF = false;
+									break;
+								}
+							}
+							
+							//if still valid loop thru temples
+							if(pSF)
+							{
+								// Temples placed earlier in this loop are already in the list, so
+								// a temple cannot land on another temple.
+								foreach(ConstructionTile tT in cController.Temples)
+								{
+									if(tT.CoordX == pSX && tT.CoordY == pSY)
+									{
+										pSF = false;
+										break;
+									}
+								}
+								
+								//if still valid loop thru towers
+								if(pSF)
+								{
+									foreach(ConstructionTile tC in cController.Towers)
+									{
+										if(tC.CoordX == pSX && tC.CoordY == pSY)
+										{
+											pSF = false;
+											break;
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+			
+			// A tile found valid on the 50th try is also dropped here.
+			if(pSF && count < 50)
+			{
+				ConstructionTile tT = new ConstructionTile();
+				tT.CoordX = pSX;
+				tT.CoordY = pSY;
+				tT.ConType = ConstructionTile.ConstructionType.Temple;
+				tT.BelongsTo = "Ancient Temple To The Gods";
+				tT.Description = "Ancient Temple To The Gods";
+				tT.RType = ConstructionTile.RoadType.NotARoad;
+				tT.RDirection = ConstructionTile.RoadDirection.NotARoad;
+				for(int j = 0; j < cController.classes.Length; j++)
+				{
+					if(cController.classes[j].conType == tT.ConType && cController.classes[j].rType == tT.RType)
+					{
+						//get a random sprite for this construction type
+						int tR = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
+						tT.SpritePath = cController.classes[j].SpritePaths[tR];
+						break;
+					}
+				}
+				cController.Temples.Add(tT);
+			}
+			else
+			{
+				Debug.Log("No Valid Coordinates Found");
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Places at most one tower on every call.
+	/// </summary>
+	void GenerateTower()
+	{
+		int pSX = 0;
+		int pSY = 0;
+		bool pSF = false;
+		int count = 0;
+		
+		while(!pSF && count < 50)
+		{
+			pSF = true;
+			count++;
+			pSX = cController.RNG.Next(0, mapGen.mapWidth - 1);
+			pSY = cController.RNG.Next(0, mapGen.mapHeight - 1);
+			
+			//determine if potential search position is possible
+			if(mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Glacier ||
+				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.IceSheet ||
+				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Lake ||
+				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.OpenOcean ||
+				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.ShallowSea)
+			{
+				pSF = false;
+				
+			}
+			else
+			{
+				//go thru factions
+				foreach(Faction tF in wmfController.fController.Factions)
+				{
+					//cap
+					if(tF.FactionCapital.XCoord == pSX && tF.FactionCapital.YCoord == pSY)
+					{
+						pSF = false;
+						break;
+					}
+					//cities
+					foreach(Settlement tC in tF.FactionCities)
+					{
+						if(tC.XCoord == pSX && tC.YCoord == pSY)
+						{
+							pSF = false;
+							break;
+						}
+					}
+					if(!pSF)
+						break;
+					//villages
+					foreach(Settlement tV in tF.FactionVillages)
+					{
+						if(tV.XCoord == pSX && tV.YCoord == pSY)
+						{
+							pSF = false;
+							break;
+						}
+					}
+					if(!pSF)
+						break;
+					//outposts
+					foreach(Settlement tO in tF.FactionOutposts)
+					{
+						if(tO.XCoord == pSX && tO.YCoord == pSY)
+						{
+							pSF = false;
+							break;
+						}
+					}
+					if(!pSF)
+						break;
+				}
+				
+				//if still valid, check for constructions
+				if(pSF)
+				{
+					//loop thru monoliths
+					foreach(ConstructionTile tM in cController.Monoliths)
+					{
+						if(tM.CoordX == pSX && tM.CoordY == pSY)
+						{
+							pSF = false;
+							break;
+						}
+					}
+					
+					//if still valid, loop thru obelisks
+					if(pSF)
+					{
+						foreach(ConstructionTile tO in cController.Obelisk)
+						{
+							if(tO.CoordX == pSX && tO.CoordY == pSY)
+							{
+								pSF = false;
+								break;
+							}
+						}
+						
+						//if still valid loop thru temples
+						if(pSF)
+						{
+							foreach(ConstructionTile tT in cController.Temples)
+							{
+								if(tT.CoordX == pSX && tT.CoordY == pSY)
+								{
+									pSF = false;
+									break;
+								}
+							}
+							
+							//if still valid loop thru towers
+							if(pSF)
+							{
+								foreach(ConstructionTile tC in cController.Towers)
+								{
+									if(tC.CoordX == pSX && tC.CoordY == pSY)
+									{
+										pSF = false;
+										break;
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+		
+		// As in the other generators, only the first 49 tries can succeed.
+		if(pSF && count < 50)
+		{
+			ConstructionTile tC = new ConstructionTile();
+			tC.CoordX = pSX;
+			tC.CoordY = pSY;
+			tC.ConType = ConstructionTile.ConstructionType.Tower;
+			tC.BelongsTo = "Ancient Wizard's Tower";
+			tC.Description = "Ancient Wizard's Tower";
+			tC.RType = ConstructionTile.RoadType.NotARoad;
+			tC.RDirection = ConstructionTile.RoadDirection.NotARoad;
+			for(int i = 0; i < cController.classes.Length; i++)
+			{
+				if(cController.classes[i].conType == tC.ConType && cController.classes[i].rType == tC.RType)
+				{
+					//get a random sprite for this construction type
+					int tR = cController.RNG.Next(0, cController.classes[i].SpritePaths.Length);
+					tC.SpritePath = cController.classes[i].SpritePaths[tR];
+					break;
+				}
+			}
+			cController.Towers.Add(tC);
+		}
+		else
+		{
+			Debug.Log("No Valid Coordinates Found");
+		}
+	}
+}
