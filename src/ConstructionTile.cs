@@ -7,7 +7,7 @@ using UnityEngine;
 [System.Serializable]
 public class ConstructionTile
 {
-    public enum ConstructionType { Road, Temple, Obelisk, Monolith, Tower }
+    public enum ConstructionType { Road, Temple, Obelisk, Monolith, Tower, RuinedFortification }
     private ConstructionType conType;
     public ConstructionType ConType
     {

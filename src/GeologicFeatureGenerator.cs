@@ -66,7 +66,7 @@ public class GeologicFeatureGenerator : MonoBehaviour
         {
             for (int y = 0; y < height; y++)
             {
-                if (world.WorldMap[x, y].VolcanicClass == WorldTile.TileVolcanism.None && world.WorldMap[x, y].BiomeClass != WorldTile.TileBiome.Lake)
+                if (world.WorldMap[x, y].VolcanicClass == WorldTile.TileVolcanism.Normal && world.WorldMap[x, y].BiomeClass != WorldTile.TileBiome.Lake)
                 {
                     if (world.WorldMap[x, y].HeightClass == WorldTile.TileElevation.Summit)
                     {
@@ -157,7 +157,7 @@ public class GeologicFeatureGenerator : MonoBehaviour
         {
             for (int y = 0; y < height; y++)
             {
-                if (world.WorldMap[x, y].HeightClass == WorldTile.TileElevation.Hills && world.WorldMap[x, y].VolcanicClass == WorldTile.TileVolcanism.None && world.WorldMap[x, y].BiomeClass != WorldTile.TileBiome.Lake)
+                if (world.WorldMap[x, y].HeightClass == WorldTile.TileElevation.Hills && world.WorldMap[x, y].VolcanicClass == WorldTile.TileVolcanism.Normal && world.WorldMap[x, y].BiomeClass != WorldTile.TileBiome.Lake)
                 {
                     // The standing-clear test reads all eight neighbours. Tiles on the map border
                     // cannot be tested and fall through to Hill.
@@ -225,7 +225,7 @@ public class GeologicFeatureGenerator : MonoBehaviour
                 // Same test applied to plains tiles. The else branch is absent on purpose, so flat
                 // plains that do not stand clear are left for the elevation pass to mark as
                 // Plains.
-                if (world.WorldMap[x, y].HeightClass == WorldTile.TileElevation.Plains && world.WorldMap[x, y].VolcanicClass == WorldTile.TileVolcanism.None && world.WorldMap[x, y].BiomeClass != WorldTile.TileBiome.Lake)
+                if (world.WorldMap[x, y].HeightClass == WorldTile.TileElevation.Plains && world.WorldMap[x, y].VolcanicClass == WorldTile.TileVolcanism.Normal && world.WorldMap[x, y].BiomeClass != WorldTile.TileBiome.Lake)
                 {
                     if (x - 1 >= 0 && x + 1 < width && y - 1 >= 0 && y + 1 < height)
                     {
@@ -278,7 +278,7 @@ public class GeologicFeatureGenerator : MonoBehaviour
         {
             for (int y = 0; y < height; y++)
             {
-                if (world.WorldMap[x, y].VolcanicClass != WorldTile.TileVolcanism.None)
+                if (world.WorldMap[x, y].VolcanicClass != WorldTile.TileVolcanism.Normal)
                 {
                     if (world.WorldMap[x, y].VolcanicClass == WorldTile.TileVolcanism.FaultLine)
                     {
@@ -581,7 +581,7 @@ public class GeologicFeatureGenerator : MonoBehaviour
 
                         // Checks the river Type, not its Size, so one cell can be both a ravine
                         // and a flood plain.
-                        if (wfController.RiverTiles[x,y].Type == WaterFeatureTile.RiverType.River && heightMap[x, y] >= 0.55f && gfController.ValleyTiles[x, y] == null)
+                        if (wfController.RiverTiles[x,y].Type == WaterFeatureTile.WaterFeatureType.River && heightMap[x, y] >= 0.55f && gfController.ValleyTiles[x, y] == null)
                         {
                             GeologicFeatureTile newTile = new GeologicFeatureTile();
                             newTile.Type = GeologicFeatureTile.GeoFeatureType.FloodPlain;
@@ -620,7 +620,7 @@ public class GeologicFeatureGenerator : MonoBehaviour
             }
         }
 
-        // For each long river, looks one step past its end tile in the direction of flow. If that
+        // For each river that ends at a neighbour, looks one step past its end tile in the direction of flow. If that
         // cell has no river or lake and its elevation lies strictly between 0.45 and 0.7, a
         // sinkhole is placed there. North is +y and East is +x. NoFlow rivers are skipped.
         foreach (River river in wfController.Rivers)
@@ -628,7 +628,7 @@ public class GeologicFeatureGenerator : MonoBehaviour
             int x = river.EndX;
             int y = river.EndY;
             // Assumes every river's end coordinates hold a tile on the river grid.
-            if (wfController.RiverTiles[x,y].Length == WaterFeatureTile.RiverLength.Long)
+            if (wfController.RiverTiles[x,y].Length == WaterFeatureTile.WaterFeatureLength.ToNeighbor)
             {
                 int xx = 0;
                 int yy = 0;
@@ -890,7 +890,7 @@ public class GeologicFeatureGenerator : MonoBehaviour
             {
                 if (wfController.RiverTiles[x,y] != null)
                 {
-                    if (wfController.RiverTiles[x,y].Type == WaterFeatureTile.RiverType.River)
+                    if (wfController.RiverTiles[x,y].Type == WaterFeatureTile.WaterFeatureType.River)
                     {
                         if (wfController.RiverTiles[x,y].Size == WaterFeatureTile.RiverSize.River || wfController.RiverTiles[x,y].Size == WaterFeatureTile.RiverSize.GrandRiver)
                         {

@@ -958,7 +958,8 @@ public class WorldTile {
         ShallowSea,
         OpenOcean,
         IceSheet,
-        Lake
+        Lake,
+        None
     }
 
     /// <summary>
