@@ -174,6 +174,12 @@ namespace UnityEngine
         /// <summary>Rotation about the z axis, in degrees: the only axis the scripts turn.</summary>
         public float rotationZ { get; set; }
         public Transform parent { get; private set; }
+        public int childCount => children.Count;
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
+        }
 
         /// <summary>Positions are kept in world space, so the position stays either way.</summary>
         public void SetParent(Transform newParent, bool worldPositionStays)
