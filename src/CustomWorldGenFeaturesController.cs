@@ -123,7 +123,7 @@ public class CustomWorldGenFeaturesController : MonoBehaviour
         });
         ruinCountSlider.onValueChanged.AddListener((a) =>
         {
-            SetFactionCount(ruinCountSlider.value);
+            mapGen.ruinCount = Mathf.RoundToInt(ruinCountSlider.value);
             ruinCountDisplay.text = ruinCountSlider.value.ToString();
         });
 

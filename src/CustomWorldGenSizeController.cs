@@ -157,13 +157,14 @@ public class CustomWorldGenSizeController : MonoBehaviour
         });
 
         // Unlike the fixed presets, this one hands the size to the two sliders and enables them.
-        // Turning it off only locks the sliders again.
+        // The sliders restart at step 1, which is 16, so the map starts at that size even when
+        // the sliders already stand there. Turning it off only locks the sliders again.
         customSizePreset.onValueChanged.AddListener(delegate
         {
             if (customSizePreset.isOn)
             {
-                SetMapWidth(Mathf.RoundToInt(mapWidthSlider.value));
-                SetMapHeight(Mathf.RoundToInt(mapHeightSlider.value));
+                SetMapWidth(16);
+                SetMapHeight(16);
 
                 mapWidthSlider.interactable = true;
                 mapHeightSlider.interactable = true;
