@@ -134,6 +134,7 @@ public class CustomWorldGenFeaturesController : MonoBehaviour
         {
             wfController.SeedWaterFeatureController(mapGen.riverSeed);
             wfController.GenerateWaterFeatures();
+            worldController.UpdateLakes();
 
             geologicSeedTextInput.interactable = true;
             genGeologicButton.interactable = true;

@@ -93,10 +93,12 @@ public class Lake
     }
 
     /// <summary>
-    /// The body is empty, so LakeTiles and Name start out null until they are assigned through
-    /// their properties.
+    /// Stores a copy of the tile list, as River does, so each lake keeps its own tiles, and the
+    /// name.
     /// </summary>
     public Lake(List<WaterFeatureTile> lakeTiles, string name)
     {
+        this.LakeTiles = new List<WaterFeatureTile>(lakeTiles);
+        this.Name = name;
     }
 }

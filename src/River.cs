@@ -93,12 +93,13 @@ public class River
     }
 
     /// <summary>
-    /// This stores the list reference and name only. The start and end coordinates keep their
-    /// default value of 0 until they are set.
+    /// This stores a copy of the tile list, so the generator can reuse its list for the next river,
+    /// and the name. The start and end coordinates keep their default value of 0 until they are
+    /// set.
     /// </summary>
     public River(List<WaterFeatureTile> riverTiles, string name)
     {
-        this.RiverTiles = riverTiles;
+        this.RiverTiles = new List<WaterFeatureTile>(riverTiles);
         this.Name = name;
     }
 }

@@ -68,6 +68,7 @@ public class RiverGenerator : MonoBehaviour
             wft.Temp = tempMap[x, y];
             wft.CoordX = x;
             wft.CoordY = y;
+            wft.WaterSourceID = wsNumber;
 
             //perceived strength calc
             strength += wft.Rainfall - (wft.Temp / 2);
@@ -271,6 +272,7 @@ public class RiverGenerator : MonoBehaviour
             wft.Temp = tempMap[currentX, currentY];
             wft.CoordX = currentX;
             wft.CoordY = currentY;
+            wft.WaterSourceID = wsNumber;
 
             //perceived strength calc
             strength += (wft.Rainfall - (wft.Temp / 2));
@@ -455,11 +457,15 @@ public class RiverGenerator : MonoBehaviour
         // The name joins the source number, end tile type and start and end coordinates, and it is
         // the key AddStrengthToMergedRiver searches on.
         string riverName = wsNumber + finalTile.Type.ToString() + " - Start:" + startX + ":" + startY + "->End:" + finalTile.CoordX + ":" + finalTile.CoordY;
+        // A waterfall shares its cell with a river tile, so it goes into the waterfall grid.
         foreach (WaterFeatureTile tile in riverTiles)
         {
             tile.BelongsTo = riverName;
             tile.SpritePath = SelectRiverSprite(tile);
-            wfController.RiverTiles[tile.CoordX, tile.CoordY] = tile;
+            if (tile.Type == WaterFeatureTile.WaterFeatureType.Waterfall)
+                wfController.WaterfallTiles[tile.CoordX, tile.CoordY] = tile;
+            else
+                wfController.RiverTiles[tile.CoordX, tile.CoordY] = tile;
         }
         River river = new River(riverTiles, riverName);
         river.StartX = startX;

@@ -323,6 +323,7 @@ public class SimpleWorldGenController : MonoBehaviour
         worldController.GenerateWorld();
         worldMapFeatureController.gameObject.SetActive(true);
         worldMapFeatureController.GenerateFeatures();
+        worldController.UpdateLakes();
 
         
         mapPreview.SetActive(false);

@@ -388,6 +388,10 @@ public class WorldController : MonoBehaviour
                 {
                     World.WorldMap[x, y].GeologicFeatures.Add(wmfController.gfController.SinkholeTiles[x, y]);
                 }
+                if (wmfController.gfController.StraightTiles[x, y] != null)
+                {
+                    World.WorldMap[x, y].GeologicFeatures.Add(wmfController.gfController.StraightTiles[x, y]);
+                }
                 if (wmfController.gfController.SummitTiles[x, y] != null)
                 {
                     World.WorldMap[x, y].GeologicFeatures.Add(wmfController.gfController.SummitTiles[x, y]);

@@ -32,10 +32,18 @@ public class SimpleGenerationTests
 
     static WorldMapGenerator MapGen => SceneLoader.Find<WorldMapGenerator>();
 
-    static void PreviewSimpleWorld(string name)
+    /// <summary>
+    /// A typed seed is the text's hash, which differs between runs of .NET: the tests give every
+    /// stage the same fixed seed instead, as a seed text with that hash would.
+    /// </summary>
+    public static void PreviewSimpleWorld(string name, int seed = 42, int rivers = 20)
     {
         StartWithEmptyDataFolder();
-        Do("click createNewWorld", "type worldNameField " + name, "click simpleWorldGenButton", "type worldSeedTextInput 42", "click previewSimpleWorldGen");
+        Do("click createNewWorld", "type worldNameField " + name, "click simpleWorldGenButton", "type worldSeedTextInput 42", "slide riverSourceCountSlider " + rivers);
+        WorldMapGenerator m = MapGen;
+        m.worldSeed = m.elevationSeed = m.volcanicSeed = m.tempSeed = m.precipSeed = m.magicSeed = seed;
+        m.riverSeed = m.geologicSeed = m.floraSeed = m.factionSeed = m.constructionSeed = seed;
+        Do("click previewSimpleWorldGen");
     }
 
     [Fact]
@@ -135,9 +143,9 @@ public class SimpleGenerationTests
         Assert.Equal(biomes, display.textureRenderer.sharedMaterial.mainTexture.GetPixels());
     }
 
-    static World GenerateSimpleWorld(string name)
+    public static World GenerateSimpleWorld(string name, int seed = 42, int rivers = 20)
     {
-        PreviewSimpleWorld(name);
+        PreviewSimpleWorld(name, seed, rivers);
         Do("click generateSimpleWorldGen");
         return SceneLoader.Find<WorldController>().World;
     }
