@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static SimpleGenerationTests;
+using static PlayerSteps;
 
 /// <summary>The custom generation wizard, step by step, driven through the player.</summary>
 public class CustomGenerationTests

@@ -1,7 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static SimpleGenerationTests;
+using static PlayerSteps;
 
 /// <summary>Rivers, lakes, waterfalls and straits handed on to the finalized World.</summary>
 public class WaterFeatureTests
