@@ -521,4 +521,40 @@ public static class ElevationNoise
         return noiseMap;
     }
 
+    /// <summary>
+    /// Replaces each value with shape(x, y, value), then rescales so the lowest value becomes 0 and
+    /// the highest 1. The temperature, rainfall and magic presets shape the octave noise with it.
+    /// </summary>
+    internal static float[,] ShapeAndRescale(float[,] noiseMap, Func<int, int, float, float> shape)
+    {
+        int mapWidth = noiseMap.GetLength(0);
+        int mapHeight = noiseMap.GetLength(1);
+
+        float maxNoiseHeight = float.MinValue;
+        float minNoiseHeight = float.MaxValue;
+
+        for (int y = 0; y < mapHeight; y++)
+        {
+            for (int x = 0; x < mapWidth; x++)
+            {
+                float noiseValue = shape(x, y, noiseMap[x, y]);
+
+                maxNoiseHeight = Math.Max(maxNoiseHeight, noiseValue);
+                minNoiseHeight = Math.Min(minNoiseHeight, noiseValue);
+
+                noiseMap[x, y] = noiseValue;
+            }
+        }
+
+        for (int y = 0; y < mapHeight; y++)
+        {
+            for (int x = 0; x < mapWidth; x++)
+            {
+                noiseMap[x, y] = Mathf.InverseLerp(minNoiseHeight, maxNoiseHeight, noiseMap[x, y]);
+            }
+        }
+
+        return noiseMap;
+    }
+
 }

@@ -84,38 +84,10 @@ public static class MagicNoise
     }
 
     /// <summary>
-    /// Blends the noise halfway toward the gradient, then rescales so the lowest value becomes 0
-    /// and the highest 1.
+    /// Blends the noise halfway toward the gradient, then rescales to 0..1.
     /// </summary>
     private static float[,] BlendTowardGradient(float[,] noiseMap, Func<int, int, float> gradient)
     {
-        int mapWidth = noiseMap.GetLength(0);
-        int mapHeight = noiseMap.GetLength(1);
-
-        float maxNoiseHeight = float.MinValue;
-        float minNoiseHeight = float.MaxValue;
-
-        for (int y = 0; y < mapHeight; y++)
-        {
-            for (int x = 0; x < mapWidth; x++)
-            {
-                float noiseValue = Mathf.Lerp(noiseMap[x, y], gradient(x, y), .5f);
-
-                maxNoiseHeight = Math.Max(maxNoiseHeight, noiseValue);
-                minNoiseHeight = Math.Min(minNoiseHeight, noiseValue);
-
-                noiseMap[x, y] = noiseValue;
-            }
-        }
-
-        for (int y = 0; y < mapHeight; y++)
-        {
-            for (int x = 0; x < mapWidth; x++)
-            {
-                noiseMap[x, y] = Mathf.InverseLerp(minNoiseHeight, maxNoiseHeight, noiseMap[x, y]);
-            }
-        }
-
-        return noiseMap;
+        return ElevationNoise.ShapeAndRescale(noiseMap, (x, y, noise) => Mathf.Lerp(noise, gradient(x, y), .5f));
     }
 }

@@ -24,33 +24,8 @@ public static class PrecipitationNoise
     {
         float[,] noiseMap = ElevationNoise.generateRandomNoiseMap(mapWidth, mapHeight, seed, scale, octaves, persistance, lacunarity, offset);
 
-        //create local variables
-        float maxNoiseHeight = float.MinValue;
-        float minNoiseHeight = float.MaxValue;
-
-        for (int y = 0; y < mapHeight; y++)
-        {
-            for (int x = 0; x < mapWidth; x++)
-            {
-                float rainShadow = Math.Max(0f, shiftedElevationNoiseMap[x, y] - elevationNoiseMap[x, y]);
-                float noiseValue = noiseMap[x, y] - rainShadow + temperatureNoiseMap[x, y] * 0.1f;
-
-                maxNoiseHeight = Math.Max(maxNoiseHeight, noiseValue);
-                minNoiseHeight = Math.Min(minNoiseHeight, noiseValue);
-
-                noiseMap[x, y] = noiseValue;
-            }
-        }
-
-        for (int y = 0; y < mapHeight; y++)
-        {
-            for (int x = 0; x < mapWidth; x++)
-            {
-                noiseMap[x, y] = Mathf.InverseLerp(minNoiseHeight, maxNoiseHeight, noiseMap[x, y]);
-            }
-        }
-
-        return noiseMap;
+        return ElevationNoise.ShapeAndRescale(noiseMap, (x, y, noise) =>
+            noise - Math.Max(0f, shiftedElevationNoiseMap[x, y] - elevationNoiseMap[x, y]) + temperatureNoiseMap[x, y] * 0.1f);
     }
 
     /// <summary>
@@ -61,15 +36,7 @@ public static class PrecipitationNoise
     {
         float[,] noiseMap = GenerateNormalPrecipitationMap(mapWidth, mapHeight, seed, scale, octaves, persistance, lacunarity, offset, elevationNoiseMap, temperatureNoiseMap, shiftedElevationNoiseMap);
 
-        for (int y = 0; y < mapHeight; y++)
-        {
-            for (int x = 0; x < mapWidth; x++)
-            {
-                noiseMap[x, y] = Mathf.Pow(noiseMap[x, y], 1.6f);
-            }
-        }
-
-        return noiseMap;
+        return ElevationNoise.ShapeAndRescale(noiseMap, (x, y, rain) => Mathf.Pow(rain, 1.6f));
     }
 
     /// <summary>
@@ -80,14 +47,6 @@ public static class PrecipitationNoise
     {
         float[,] noiseMap = GenerateNormalPrecipitationMap(mapWidth, mapHeight, seed, scale, octaves, persistance, lacunarity, offset, elevationNoiseMap, temperatureNoiseMap, shiftedElevationNoiseMap);
 
-        for (int y = 0; y < mapHeight; y++)
-        {
-            for (int x = 0; x < mapWidth; x++)
-            {
-                noiseMap[x, y] = Mathf.Pow(noiseMap[x, y], 0.6f);
-            }
-        }
-
-        return noiseMap;
+        return ElevationNoise.ShapeAndRescale(noiseMap, (x, y, rain) => Mathf.Pow(rain, 0.6f));
     }
 }

@@ -64,38 +64,11 @@ public static class TemperatureNoise
 
     /// <summary>
     /// Blends the noise toward the gradient by the given weight, cools ground above sea level (0.4)
-    /// by half its height above it, then rescales so the lowest value becomes 0 and the highest 1.
+    /// by half its height above it, then rescales to 0..1.
     /// </summary>
     private static float[,] ShapeTemperature(float[,] noiseMap, float[,] elevationNoiseMap, Func<int, int, float> gradient, float weight)
     {
-        int mapWidth = noiseMap.GetLength(0);
-        int mapHeight = noiseMap.GetLength(1);
-
-        float maxNoiseHeight = float.MinValue;
-        float minNoiseHeight = float.MaxValue;
-
-        for (int y = 0; y < mapHeight; y++)
-        {
-            for (int x = 0; x < mapWidth; x++)
-            {
-                float noiseValue = Mathf.Lerp(noiseMap[x, y], gradient(x, y), weight);
-                noiseValue -= Math.Max(0f, elevationNoiseMap[x, y] - 0.4f) * 0.5f;
-
-                maxNoiseHeight = Math.Max(maxNoiseHeight, noiseValue);
-                minNoiseHeight = Math.Min(minNoiseHeight, noiseValue);
-
-                noiseMap[x, y] = noiseValue;
-            }
-        }
-
-        for (int y = 0; y < mapHeight; y++)
-        {
-            for (int x = 0; x < mapWidth; x++)
-            {
-                noiseMap[x, y] = Mathf.InverseLerp(minNoiseHeight, maxNoiseHeight, noiseMap[x, y]);
-            }
-        }
-
-        return noiseMap;
+        return ElevationNoise.ShapeAndRescale(noiseMap, (x, y, noise) =>
+            Mathf.Lerp(noise, gradient(x, y), weight) - Math.Max(0f, elevationNoiseMap[x, y] - 0.4f) * 0.5f);
     }
 }
