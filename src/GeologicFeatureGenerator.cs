@@ -620,9 +620,10 @@ public class GeologicFeatureGenerator : MonoBehaviour
             }
         }
 
-        // For each river that ends at a neighbour, looks one step past its end tile in the direction of flow. If that
-        // cell has no river or lake and its elevation lies strictly between 0.45 and 0.7, a
-        // sinkhole is placed there. North is +y and East is +x. NoFlow rivers are skipped.
+        // For each river whose end tile flows on to a neighbour (not to the sea or off the map),
+        // looks one step past its end tile in the direction of flow. If that cell has no river or
+        // lake and its elevation lies strictly between 0.45 and 0.7, a sinkhole is placed there.
+        // North is +y and East is +x. NoFlow rivers are skipped.
         foreach (River river in wfController.Rivers)
         {
             int x = river.EndX;
