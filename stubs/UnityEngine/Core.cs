@@ -78,11 +78,6 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public T GetComponent<T>() where T : class
-        {
-            return gameObject.GetComponent<T>();
-        }
-
         internal override void DestroyNow()
         {
             base.DestroyNow();
