@@ -77,11 +77,10 @@ public class CustomWorldGenFeaturesController : MonoBehaviour
 
         riverSeedTextInput.onValueChanged.AddListener((a) =>
         {
-            // The water controller is seeded with the stored river seed before the new text is
-            // hashed in. The slider maximum below is therefore computed under the previous seed.
-            wfController.SeedWaterFeatureController(mapGen.riverSeed);
-
+            // The water controller is seeded with the new seed once the text is hashed in, so the
+            // slider maximum below is computed under that seed.
             mapGen.riverSeed = Mathf.RoundToInt(riverSeedTextInput.text.GetHashCode());
+            wfController.SeedWaterFeatureController(mapGen.riverSeed);
             // The river count can reach 80% of the water sources, rounded. For example, 25 sources
             // allow up to 20 rivers.
             riverCountSlider.maxValue = Mathf.RoundToInt(wfController.ComputeWaterSourceCount() * 0.8f);

@@ -69,7 +69,7 @@ public class CustomWorldGenVolcanicController : MonoBehaviour
             mapGen.DrawPreview();
 
 
-            volcanicViewToggle.isOn = true;
+            elevationViewToggle.isOn = true;
         });
 
         //volcanic preset seed

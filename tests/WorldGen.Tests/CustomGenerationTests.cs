@@ -73,6 +73,11 @@ public class CustomGenerationTests
         Do("click elevationNextButton");
         Assert.True(Open<CustomWorldGenVolcanicController>());
         Assert.Equal(WorldMapGenerator.DrawMode.VolcanicRegions, MapGen.drawMode);
+
+        // Back on the elevation step, its own view is switched on again.
+        Do("toggle CustomPreViewToolsUIController.elevationViewToggle off", "click volcanicBack");
+        Assert.True(Player.Widget<Toggle>("CustomPreViewToolsUIController.elevationViewToggle").isOn);
+        Assert.Equal(WorldMapGenerator.DrawMode.RegionMap, MapGen.drawMode);
     }
 
     [Fact]
@@ -123,6 +128,21 @@ public class CustomGenerationTests
         Assert.Equal("10 : 10", Player.Widget<Text>("tileCoords").text);
         Do("click finalizeButton");
         Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "Wizardia.save")));
+    }
+
+    [Fact]
+    public void RiverSeedSetsTheRiverMaximumUnderThatSeed()
+    {
+        OpenSizeStep();
+        Do("click worldSizeNextButton", "click elevationNextButton", "click volcanicNextButton", "click tempNextButton", "click rainfallNextButton", "click magicNextButton");
+        WaterFeatureController waterFeatures = SceneLoader.Find<WaterFeatureController>();
+
+        foreach (string seed in new[] { "north", "south", "east", "west" })
+        {
+            Do("type riverSeedTextInput " + seed);
+            waterFeatures.SeedWaterFeatureController(MapGen.riverSeed);
+            Assert.Equal(Mathf.RoundToInt(waterFeatures.ComputeWaterSourceCount() * 0.8f), Player.Widget<Slider>("riverCountSlider").maxValue);
+        }
     }
 
     [Fact]
