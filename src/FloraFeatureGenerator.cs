@@ -232,11 +232,10 @@ public class FloraFeatureGenerator : MonoBehaviour
             {
                 string[] paths = vfController.floraFeatureClasses[i].SpritePaths;
                 int pathCount = paths.Length;
-                // Next's upper bound is exclusive, so with paths of length 3 the choice is 0 or 1,
-                // and a list of one path gives choice 0. An empty SpritePaths array would make the
-                // upper bound -1, which is below the lower bound of 0.
-                int choice = vfController.RNG.Next(0, pathCount - 1);
-                path = paths[choice];
+                // Next's upper bound is exclusive, so with paths of length 3 the choice is 0, 1 or
+                // 2. An empty SpritePaths array leaves the path null, as when no class matches.
+                int choice = vfController.RNG.Next(0, pathCount);
+                path = pathCount > 0 ? paths[choice] : null;
                 break;
             }
         }

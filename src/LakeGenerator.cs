@@ -277,7 +277,7 @@ public class LakeGenerator : MonoBehaviour
                 {
                     var paths = wfController.WaterFeatureClasses[i].SpritePaths;
                     int listLength = paths.Length;
-                    int selector = wfController.RNG.Next(0, listLength - 1);
+                    int selector = wfController.RNG.Next(0, listLength);
 
                     path = paths[selector];
                     break;
@@ -286,7 +286,7 @@ public class LakeGenerator : MonoBehaviour
                 {
                     var paths = wfController.WaterFeatureClasses[i].SpritePaths;
                     int listLength = paths.Length;
-                    int selector = wfController.RNG.Next(0, listLength - 1);
+                    int selector = wfController.RNG.Next(0, listLength);
 
                     path = path = paths[selector];
                     break;
@@ -296,41 +296,41 @@ public class LakeGenerator : MonoBehaviour
                     var paths = wfController.WaterFeatureClasses[i].SpritePaths;
                     int listLength = paths.Length;
                     // Cardinal flows draw from the first half of the path list and diagonal flows
-                    // from the second half. With 8 paths that is Next(0, 3) versus Next(4, 7).
+                    // from the second half. With 8 paths that is Next(0, 4) versus Next(4, 8).
                     int selector = 0; //set this so it has a path
 
                     switch (wft.Flow)
                     {
                         case WaterFeatureTile.WaterFlow.North:
-                            selector = wfController.RNG.Next(0, (listLength / 2) - 1);
+                            selector = wfController.RNG.Next(0, (listLength / 2));
                             path = paths[selector];
                             break;
                         case WaterFeatureTile.WaterFlow.NorthEast:
-                            selector = wfController.RNG.Next((listLength / 2), listLength - 1);
+                            selector = wfController.RNG.Next((listLength / 2), listLength);
                             path = paths[selector];
                             break;
                         case WaterFeatureTile.WaterFlow.East:
-                            selector = wfController.RNG.Next(0, (listLength / 2) - 1);
+                            selector = wfController.RNG.Next(0, (listLength / 2));
                             path = paths[selector];
                             break;
                         case WaterFeatureTile.WaterFlow.SouthEast:
-                            selector = wfController.RNG.Next((listLength / 2), listLength - 1);
+                            selector = wfController.RNG.Next((listLength / 2), listLength);
                             path = paths[selector];
                             break;
                         case WaterFeatureTile.WaterFlow.South:
-                            selector = wfController.RNG.Next(0, (listLength / 2) - 1);
+                            selector = wfController.RNG.Next(0, (listLength / 2));
                             path = paths[selector];
                             break;
                         case WaterFeatureTile.WaterFlow.SouthWest:
-                            selector = wfController.RNG.Next((listLength / 2), listLength - 1);
+                            selector = wfController.RNG.Next((listLength / 2), listLength);
                             path = paths[selector];
                             break;
                         case WaterFeatureTile.WaterFlow.West:
-                            selector = wfController.RNG.Next(0, (listLength / 2) - 1);
+                            selector = wfController.RNG.Next(0, (listLength / 2));
                             path = paths[selector];
                             break;
                         case WaterFeatureTile.WaterFlow.NorthWest:
-                            selector = wfController.RNG.Next((listLength / 2), listLength - 1);
+                            selector = wfController.RNG.Next((listLength / 2), listLength);
                             path = paths[selector];
                             break;
                         default:

@@ -223,9 +223,9 @@ public class RiverGenerator : MonoBehaviour
                 wfController.lGen.GenerateLake(lakeTile, lakeTile.CoordX, lakeTile.CoordY, lakeTile.WaterSourceID, lakeTile.Strength);
                 lakeTile = null;
             }
-            // If the next cell already holds a river, this river's end strength is added
+            // If the next cell already holds another river, this river's end strength is added
             // downstream of the junction.
-            if (wfController.RiverTiles[x, y] != null)
+            if (wfController.RiverTiles[x, y] != null && wfController.RiverTiles[x, y].BelongsTo != endTile.BelongsTo)
             {
                 AddStrengthToMergedRiver(endTile.Strength, x, y);
             }
@@ -412,7 +412,7 @@ public class RiverGenerator : MonoBehaviour
                 wfController.lGen.GenerateLake(lakeTile, lakeTile.CoordX, lakeTile.CoordY, lakeTile.WaterSourceID, lakeTile.Strength);
                 lakeTile = null;
             }
-            if (wfController.RiverTiles[currentX, currentY] != null)
+            if (wfController.RiverTiles[currentX, currentY] != null && wfController.RiverTiles[currentX, currentY].BelongsTo != endTile.BelongsTo)
             {
                 AddStrengthToMergedRiver(endTile.Strength, currentX, currentY);
             }
@@ -489,9 +489,9 @@ public class RiverGenerator : MonoBehaviour
                 {
                     string[] lakeSprite = wfController.WaterFeatureClasses[i].SpritePaths;
                     int arrayLength = lakeSprite.Length;
-                    // Random.Next's upper bound is exclusive, so passing length - 1 never picks
-                    // the last sprite; with one sprite the range is 0 to 0, which returns 0.
-                    var rng = wfController.RNG.Next(0, arrayLength - 1);
+                    // Random.Next's upper bound is exclusive, so passing the length can pick every
+                    // sprite; with one sprite the range is 0 to 1, which returns 0.
+                    var rng = wfController.RNG.Next(0, arrayLength);
                     spriteAddress = lakeSprite[rng];
                     break;
 
@@ -500,7 +500,7 @@ public class RiverGenerator : MonoBehaviour
                 {
                     string[] spriteArray = wfController.WaterFeatureClasses[i].SpritePaths;
                     int arrayLength = spriteArray.Length;
-                    var rng = wfController.RNG.Next(0, arrayLength - 1);
+                    var rng = wfController.RNG.Next(0, arrayLength);
                     spriteAddress = spriteAddress = spriteArray[rng];
                     break;
                 }
@@ -512,40 +512,40 @@ public class RiverGenerator : MonoBehaviour
                         int arrayLength = spriteArray.Length;
                         int rng = 0;
                         // Straight flows draw from the first half of the sprite array and diagonal
-                        // flows from the second half; for 8 sprites, straight picks 0..2 and
-                        // diagonal 4..6.
+                        // flows from the second half; for 8 sprites, straight picks 0..3 and
+                        // diagonal 4..7.
                         switch (wft.Flow)
                         {
                             case WaterFeatureTile.WaterFlow.North:
-                                rng = wfController.RNG.Next(0, (arrayLength / 2) - 1);
+                                rng = wfController.RNG.Next(0, (arrayLength / 2));
                                 spriteAddress = spriteArray[rng];
                                 break;
                             case WaterFeatureTile.WaterFlow.NorthEast:
-                                rng = wfController.RNG.Next((arrayLength / 2), (arrayLength - 1));
+                                rng = wfController.RNG.Next((arrayLength / 2), (arrayLength));
                                 spriteAddress = spriteArray[rng];
                                 break;
                             case WaterFeatureTile.WaterFlow.East:
-                                rng = wfController.RNG.Next(0, (arrayLength / 2) - 1);
+                                rng = wfController.RNG.Next(0, (arrayLength / 2));
                                 spriteAddress = spriteArray[rng];
                                 break;
                             case WaterFeatureTile.WaterFlow.SouthEast:
-                                rng = wfController.RNG.Next((arrayLength / 2), (arrayLength - 1));
+                                rng = wfController.RNG.Next((arrayLength / 2), (arrayLength));
                                 spriteAddress = spriteArray[rng];
                                 break;
                             case WaterFeatureTile.WaterFlow.South:
-                                rng = wfController.RNG.Next(0, (arrayLength / 2) - 1);
+                                rng = wfController.RNG.Next(0, (arrayLength / 2));
                                 spriteAddress = spriteArray[rng];
                                 break;
                             case WaterFeatureTile.WaterFlow.SouthWest:
-                                rng = wfController.RNG.Next((arrayLength / 2), (arrayLength - 1));
+                                rng = wfController.RNG.Next((arrayLength / 2), (arrayLength));
                                 spriteAddress = spriteArray[rng];
                                 break;
                             case WaterFeatureTile.WaterFlow.West:
-                                rng = wfController.RNG.Next(0, (arrayLength / 2) - 1);
+                                rng = wfController.RNG.Next(0, (arrayLength / 2));
                                 spriteAddress = spriteArray[rng];
                                 break;
                             case WaterFeatureTile.WaterFlow.NorthWest:
-                                rng = wfController.RNG.Next((arrayLength / 2), (arrayLength - 1));
+                                rng = wfController.RNG.Next((arrayLength / 2), (arrayLength));
                                 spriteAddress = spriteArray[rng];
                                 break;
                             default:

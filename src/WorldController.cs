@@ -218,6 +218,8 @@ public class WorldController : MonoBehaviour
     /// </summary>
     public void UpdateLakes()
     {
+        // One generator serves every rebuilt lake tile, so each gets its own angle.
+        System.Random rand = new System.Random(mapGen.worldSeed);
         for(int x = 0; x < World.Width; x++)
         {
             for(int y = 0; y < World.Height; y++)
@@ -248,9 +250,6 @@ public class WorldController : MonoBehaviour
                     parentSr.sortingOrder = 1;
                    
 
-                    // A fresh generator is created for each lake tile, so every rebuilt lake tile
-                    // gets the same first value and the same angle.
-                    System.Random rand = new System.Random(mapGen.worldSeed);
                     int degreeToRotate = rand.Next(-360, 360);
                     worldTile.transform.RotateAround(new Vector3(0.0f, 0.0f, 1.0f), degreeToRotate);
 

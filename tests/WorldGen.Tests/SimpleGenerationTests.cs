@@ -129,6 +129,22 @@ public class SimpleGenerationTests
     }
 
     [Fact]
+    public void FloraPicksAmongAllTheSpritesOfItsClass()
+    {
+        PreviewSimpleWorld("Forests");
+        FloraFeatureClass[] classes = SceneLoader.Find<FloraFeatureController>().floraFeatureClasses;
+        for (int i = 0; i < classes.Length; i++)
+            classes[i].SpritePaths = i == 0 ? new string[0] : new[] { "first", "last" };
+
+        Do("click generateSimpleWorldGen");
+
+        FloraFeatureTile[] flora = SceneLoader.Find<WorldController>().World.WorldMap.Cast<WorldTile>().SelectMany(t => t.Flora).ToArray();
+        Assert.Contains(flora, f => f.SpritePath == "last");
+        Assert.Contains(flora, f => f.SpritePath == "first");
+        Assert.Contains(flora, f => f.Type == classes[0].Type && f.Depth == classes[0].Depth && f.SpritePath == null);
+    }
+
+    [Fact]
     public void GeneratedViewToolsHideAndShowTheLayers()
     {
         GenerateSimpleWorld("Layers");
