@@ -108,7 +108,7 @@ public static class GameColors  {
 		{Colors.GrandRiverBlue, new Color32(0,51,184,255)},
 		{Colors.RiverBlue, new Color32(29,71,181,255)},
 		{Colors.CreekBlue, new Color32(53,86,171,255)},
-		{Colors.IceCapWhite, new Color32(0,0,0,255)},
+		{Colors.IceCapWhite, new Color32(255,255,255,255)},
 		{Colors.GlacialTerminus, new Color32(191,209,255,255)},
 		{Colors.GlacialBlue, new Color32(232,238,252,255)},
 		{Colors.TropicalBeach, new Color32(255,251,201,255)},
@@ -143,8 +143,10 @@ public static class GameColors  {
 		{Colors.TanYellow, new Color32(201,194,93,255)},
 		//red
 		{Colors.Red, new Color32(194,12,12,255)},
-		{Colors.RedDark, new Color32(99,0,0,1)},
+		{Colors.RedDark, new Color32(99,0,0,255)},
 		{Colors.RedLight, new Color32(255,0,0,255)},
+		//pink
+		{Colors.Pink, new Color32(255,192,203,255)},
 		//orange
 		{Colors.Orange, new Color32(255,128,0,255)},
 		{Colors.OrangeDark, new Color32(194, 77, 4, 255)},
@@ -163,7 +165,7 @@ public static class GameColors  {
 		{Colors.GreenVeryLight, new Color32(135,255,135,255)},
 		//cyan
 		{Colors.Cyan, new Color32(0,255,255,255)},
-		{Colors.CyanBlue, new Color32(0,183,255,1)},
+		{Colors.CyanBlue, new Color32(0,183,255,255)},
 		{Colors.CyanGreen, new Color32(0, 255, 187, 255)},
 		{Colors.CyanDark, new Color32(0,122,122,255)},
 		{Colors.CyanLight, new Color32(133,255,255,255)},
