@@ -98,6 +98,7 @@ public class ConstructionController : MonoBehaviour
             {
                 DestroyImmediate(g);
             }
+            ConstructionObjects.Clear();
         } else
         {
             ConstructionObjects = new List<GameObject>();

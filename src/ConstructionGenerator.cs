@@ -40,10 +40,10 @@ public class ConstructionGenerator : MonoBehaviour
 		{
 			pSF = true;
 			count++;
-			// The upper bound of Random.Next is exclusive, so X ranges from 0 to mapWidth - 2. The
-			// last column and the last row are never picked, and a map 1 tile wide would throw.
-			pSX = cController.RNG.Next(0, mapGen.mapWidth - 1);
-			pSY = cController.RNG.Next(0, mapGen.mapHeight - 1);
+			// The upper bound of Random.Next is exclusive, so X ranges from 0 to mapWidth - 1, the
+			// last column included.
+			pSX = cController.RNG.Next(0, mapGen.mapWidth);
+			pSY = cController.RNG.Next(0, mapGen.mapHeight);
 			
 			//determine if potential search position is possible
 			if(mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Glacier ||
@@ -164,9 +164,8 @@ public class ConstructionGenerator : MonoBehaviour
 			}
 		}
 		
-		// The count < 50 test is stricter than the loop exit: a tile found valid on the 50th try
-		// still fails it, so only 49 tries can actually place a landmark.
-		if(pSF && count < 50)
+		// A tile found valid on any of the 50 tries, the last included, places the landmark.
+		if(pSF)
 		{
 			ConstructionTile tC = new ConstructionTile();
 			tC.CoordX = pSX;
@@ -212,8 +211,8 @@ public class ConstructionGenerator : MonoBehaviour
 			{
 				pSF = true;
 				count++;
-				pSX = cController.RNG.Next(0, mapGen.mapWidth - 1);
-				pSY = cController.RNG.Next(0, mapGen.mapHeight - 1);
+				pSX = cController.RNG.Next(0, mapGen.mapWidth);
+				pSY = cController.RNG.Next(0, mapGen.mapHeight);
 				
 				//determine if potential search position is possible
 				if(mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Glacier ||
@@ -328,9 +327,8 @@ public class ConstructionGenerator : MonoBehaviour
 				}
 			}
 			
-			// With count < 50 in the test, a tile found valid on the 50th try is dropped here as
-			// well.
-			if(pSF && count < 50)
+			// A tile found valid on the 50th try is placed here as well.
+			if(pSF)
 			{
 				ConstructionTile tO = new ConstructionTile();
 				tO.CoordX = pSX;
@@ -373,8 +371,8 @@ public class ConstructionGenerator : MonoBehaviour
 			{
 				pSF = true;
 				count++;
-				pSX = cController.RNG.Next(0, mapGen.mapWidth - 1);
-				pSY = cController.RNG.Next(0, mapGen.mapHeight - 1);
+				pSX = cController.RNG.Next(0, mapGen.mapWidth);
+				pSY = cController.RNG.Next(0, mapGen.mapHeight);
 				
 				//determine if potential search position is possible
 				if(mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Glacier ||
@@ -489,8 +487,8 @@ public class ConstructionGenerator : MonoBehaviour
 				}
 			}
 			
-			// A tile found valid on the 50th try is also dropped here.
-			if(pSF && count < 50)
+			// A tile found valid on the 50th try is also placed here.
+			if(pSF)
 			{
 				ConstructionTile tT = new ConstructionTile();
 				tT.CoordX = pSX;
@@ -533,8 +531,8 @@ public class ConstructionGenerator : MonoBehaviour
 		{
 			pSF = true;
 			count++;
-			pSX = cController.RNG.Next(0, mapGen.mapWidth - 1);
-			pSY = cController.RNG.Next(0, mapGen.mapHeight - 1);
+			pSX = cController.RNG.Next(0, mapGen.mapWidth);
+			pSY = cController.RNG.Next(0, mapGen.mapHeight);
 			
 			//determine if potential search position is possible
 			if(mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Glacier ||
@@ -647,8 +645,8 @@ public class ConstructionGenerator : MonoBehaviour
 			}
 		}
 		
-		// As in the other generators, only the first 49 tries can succeed.
-		if(pSF && count < 50)
+		// As in the other generators, any of the 50 tries can succeed.
+		if(pSF)
 		{
 			ConstructionTile tC = new ConstructionTile();
 			tC.CoordX = pSX;

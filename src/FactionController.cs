@@ -29,9 +29,8 @@ public class FactionController : MonoBehaviour
 
     public void SeedFactionController(int seed)
     {
-        // The seed comes from factionCount times mapGen.worldSeed, and factionCount is 4 until
-        // GenerateFactions first reads mapGen.factionCount.
-        rng = new System.Random(factionCount * mapGen.worldSeed);
+        // The same seed gives the same settlement layout, whatever the faction count was before.
+        rng = new System.Random(seed);
     }
     /// <summary>
     /// The order matters. Settlements are generated before they are placed, and placed before

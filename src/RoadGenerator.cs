@@ -44,9 +44,7 @@ public class RoadGenerator : MonoBehaviour
                                     if (cController.classes[j].conType == ct.ConType && cController.classes[j].rType == ct.RType && cController.classes[j].rDirection == ct.RDirection)
                                     {
                                         // The upper bound here is the full length, so any
-                                        // city-road sprite can be picked, unlike the village and
-                                        // later roads, which pass length - 1 and never pick the
-                                        // last one.
+                                        // city-road sprite can be picked.
                                         int rng = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
                                         ct.SpritePath = cController.classes[j].SpritePaths[rng];
                                         break;
@@ -96,7 +94,7 @@ public class RoadGenerator : MonoBehaviour
                             {
                                 if (cController.classes[j].conType == ct.ConType && cController.classes[j].rType == ct.RType && cController.classes[j].rDirection == ct.RDirection)
                                 {
-                                    int rng = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length - 1);
+                                    int rng = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
                                     ct.SpritePath = cController.classes[j].SpritePaths[rng];
                                     break;
                                 }
@@ -110,7 +108,7 @@ public class RoadGenerator : MonoBehaviour
                             {
                                 if (cController.classes[j].conType == ct.ConType && cController.classes[j].rType == ct.RType && cController.classes[j].rDirection == ct.RDirection)
                                 {
-                                    int rng = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length - 1);
+                                    int rng = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
                                     ct.SpritePath = cController.classes[j].SpritePaths[rng];
                                     break;
                                 }
@@ -152,7 +150,7 @@ public class RoadGenerator : MonoBehaviour
                                 {
                                     if (cController.classes[j].conType == ct.ConType && cController.classes[j].rType == ct.RType && cController.classes[j].rDirection == ct.RDirection)
                                     {
-                                        int rng = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length - 1);
+                                        int rng = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
                                         ct.SpritePath = cController.classes[j].SpritePaths[rng];
                                         break;
                                     }
@@ -175,6 +173,7 @@ public class RoadGenerator : MonoBehaviour
         foreach (ConstructionTile tile in road)
         {
             bool isSameType = false;
+            bool isListed = false;
             ConstructionTile temp = new ConstructionTile();
             foreach (ConstructionTile t in cController.Roads)
             {
@@ -184,6 +183,7 @@ public class RoadGenerator : MonoBehaviour
                     {
                         if (tile.RDirection == t.RDirection)
                         {
+                            isListed = true;
                             // The breaks stop the scan at the first tile with the same cell and
                             // direction, so only that first match decides whether a dirt tile is
                             // replaced.
@@ -200,11 +200,12 @@ public class RoadGenerator : MonoBehaviour
                     }
                 }
             }
-            // Unless a dirt tile is replaced, the tile is appended even when an equal tile is
-            // already there, so the same cell can be listed more than once.
+            // Unless a dirt tile is replaced, the tile is appended only when no tile is listed at
+            // the same cell and direction, so a cell is never listed twice.
             if (!isSameType)
             {
-                cController.Roads.Add(tile);
+                if (!isListed)
+                    cController.Roads.Add(tile);
                 continue;
             }
             else

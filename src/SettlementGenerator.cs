@@ -150,7 +150,7 @@ public class SettlementGenerator : MonoBehaviour
                 SAM = Mathf.RoundToInt(SAM * 1.2f);
                 SAF = Mathf.RoundToInt(SAF * 1.2f);
                 SYM = Mathf.RoundToInt(SYM * 1.2f);
-                SYF = Mathf.RoundToInt(SYF * 1.22f);
+                SYF = Mathf.RoundToInt(SYF * 1.2f);
                 break;
 
             case Settlement.SettlementAge.Young:

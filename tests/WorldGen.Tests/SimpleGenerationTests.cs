@@ -121,6 +121,7 @@ public class SimpleGenerationTests
         Assert.NotEmpty(world.Rivers);
         Assert.Equal(4, world.Factions.Count);
         Assert.NotEmpty(world.Roads);
+        Assert.Equal(world.Roads.Count, world.Roads.Select(r => (r.CoordX, r.CoordY, r.RDirection)).Distinct().Count());
         Assert.Contains(world.WorldMap.Cast<WorldTile>(), t => t.MagicFeatures != null && t.GeologicFeatures.Count > 0);
         Assert.Contains(world.WorldMap.Cast<WorldTile>(), t => t.Flora.Count > 0);
         Assert.Contains(world.WorldMap.Cast<WorldTile>(), t => t.Settlement != null);
