@@ -73,7 +73,7 @@ public static class ElevationNoise
                     maxNoiseHeight = noiseHeight;
                 }
 
-                else if (noiseHeight < minNoiseHeight)
+                if (noiseHeight < minNoiseHeight)
                 {
                     minNoiseHeight = noiseHeight;
                 }
@@ -125,7 +125,7 @@ public static class ElevationNoise
                 {
                     maxNoiseHeight = noiseValue;
                 }
-                else if (noiseValue < minNoiseHeight)
+                if (noiseValue < minNoiseHeight)
                 {
                     minNoiseHeight = noiseValue;
                 }
@@ -175,7 +175,7 @@ public static class ElevationNoise
                 {
                     maxNoiseHeight = noiseValue;
                 }
-                else if (noiseValue < minNoiseHeight)
+                if (noiseValue < minNoiseHeight)
                 {
                     minNoiseHeight = noiseValue;
                 }
@@ -226,7 +226,7 @@ public static class ElevationNoise
                 {
                     maxNoiseHeight = noiseValue;
                 }
-                else if (noiseValue < minNoiseHeight)
+                if (noiseValue < minNoiseHeight)
                 {
                     minNoiseHeight = noiseValue;
                 }
@@ -278,7 +278,7 @@ public static class ElevationNoise
                 {
                     maxNoiseHeight = noiseValue;
                 }
-                else if (noiseValue < minNoiseHeight)
+                if (noiseValue < minNoiseHeight)
                 {
                     minNoiseHeight = noiseValue;
                 }
@@ -336,7 +336,7 @@ public static class ElevationNoise
                 {
                     maxNoiseHeight = noiseValue;
                 }
-                else if (noiseValue < minNoiseHeight)
+                if (noiseValue < minNoiseHeight)
                 {
                     minNoiseHeight = noiseValue;
                 }
@@ -395,7 +395,7 @@ public static class ElevationNoise
                 {
                     maxNoiseHeight = noiseValue;
                 }
-                else if (noiseValue < minNoiseHeight)
+                if (noiseValue < minNoiseHeight)
                 {
                     minNoiseHeight = noiseValue;
                 }
@@ -448,7 +448,7 @@ public static class ElevationNoise
                 {
                     maxNoiseHeight = noiseValue;
                 }
-                else if (noiseValue < minNoiseHeight)
+                if (noiseValue < minNoiseHeight)
                 {
                     minNoiseHeight = noiseValue;
                 }
@@ -501,7 +501,7 @@ public static class ElevationNoise
                 {
                     maxNoiseHeight = noiseValue;
                 }
-                else if (noiseValue < minNoiseHeight)
+                if (noiseValue < minNoiseHeight)
                 {
                     minNoiseHeight = noiseValue;
                 }

@@ -82,13 +82,12 @@ public static class VolcanicNoise
                 // Raising to the power 1 leaves the value unchanged, so this mode has no contrast
                 // shaping.
                 volcanicMap[x, y] = Mathf.Pow(volcanicActivityHeight, 1);
-                // Because of the else-if, a cell that sets a new maximum is not also checked
-                // against the minimum; the first cell therefore only seeds the maximum.
+                // Every cell is checked against both bounds, so the first cell seeds both.
                 if (volcanicActivityHeight > maxLocalVolcanicActivity)
                 {
                     maxLocalVolcanicActivity = volcanicActivityHeight;
                 }
-                else if (volcanicActivityHeight < minLocalVolcanicActivity)
+                if (volcanicActivityHeight < minLocalVolcanicActivity)
                 {
                     minLocalVolcanicActivity = volcanicActivityHeight;
                 }
@@ -155,18 +154,16 @@ public static class VolcanicNoise
                     amplitude *= volcanicPersistence;
                     frequency *= volcanicLacunarity;
                 }
-                // The stored value is squared, yet the minimum and maximum below are tracked on
-                // the unsquared sum, so the later InverseLerp maps squared values against
-                // unsquared bounds and clamps them; a sum of 1.2 with a maximum of 1.5 stores 1.44
-                // and lands near the top.
+                // The stored value is squared, and the minimum and maximum below are tracked on
+                // the squared value, so the later InverseLerp maps it against its own bounds.
                 volcanicMap[x, y] = Mathf.Pow(volcanicActivityHeight,2);
-                if (volcanicActivityHeight > maxLocalVolcanicActivity)
+                if (volcanicMap[x, y] > maxLocalVolcanicActivity)
                 {
-                    maxLocalVolcanicActivity = volcanicActivityHeight;
+                    maxLocalVolcanicActivity = volcanicMap[x, y];
                 }
-                else if (volcanicActivityHeight < minLocalVolcanicActivity)
+                if (volcanicMap[x, y] < minLocalVolcanicActivity)
                 {
-                    minLocalVolcanicActivity = volcanicActivityHeight;
+                    minLocalVolcanicActivity = volcanicMap[x, y];
                 }
             }
         }

@@ -412,7 +412,7 @@ public class WorldMapGenerator : MonoBehaviour
                     y + 1 < mapHeight && y - 1 >= 0)
                 {
                     // Only the four orthogonal neighbours are checked. A tile next to a volcano
-                    // rises by 0.15, so 0.5 becomes 0.65.
+                    // rises by 0.15, so 0.5 becomes 0.65, capped at 1.
                     if (volcanicNoiseMap[x + 1, y] > .97 ||
                        volcanicNoiseMap[x - 1, y] > .97 ||
                        volcanicNoiseMap[x, y + 1] > .97 ||
@@ -421,7 +421,7 @@ public class WorldMapGenerator : MonoBehaviour
                         elevationNoiseMap[x, y] = elevationNoiseMap[x, y] + 0.15f;
 
                         if (elevationNoiseMap[x, y] > 1)
-                            elevationNoiseMap[x, y] = 0.85f;
+                            elevationNoiseMap[x, y] = 1f;
                     }
                 }
             }
@@ -592,7 +592,7 @@ public class WorldMapGenerator : MonoBehaviour
     public void GenerateWorldAndBiomes()
     {
         // Establish world
-        System.Random determinedBiomeRNG = new System.Random();
+        System.Random determinedBiomeRNG = new System.Random(worldSeed);
         world = new World(worldName, mapWidth, mapHeight, elevationNoiseMap, volcanicNoiseMap, temperatureNoiseMap,
             precipitationNoiseMap, magicNoiseMap);
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -87,6 +88,14 @@ public class CustomGenerationTests
         Do("click worldSizeNextButton", "click elevationNextButton", "toggle lowVolcanicPreset off", "toggle highVolcanicPreset on", "slide volcanicScaleSlider 30");
         Assert.Equal(WorldMapGenerator.VolcanicPreset.CommonVolcanicActivity, MapGen.volcanicPreset);
         Assert.Equal(30, MapGen.volcanicNoiseScale);
+        // The common map keeps its gradient: only its lowest and highest cells reach 0 and 1.
+        Assert.InRange(MapGen.volcanicNoiseMap.Cast<float>().Count(v => v == 0 || v == 1), 2, 4);
+        // A tile beside a volcano rises by 0.15, capped at 1.
+        MapGen.elevationNoiseMap[10, 10] = .9f;
+        MapGen.volcanicNoiseMap[10, 10] = 0;
+        MapGen.volcanicNoiseMap[11, 10] = 1;
+        MapGen.AdjustElevationMap();
+        Assert.Equal(1f, MapGen.elevationNoiseMap[10, 10]);
 
         Do("click volcanicNextButton", "toggle bothPolesPreset off", "toggle southPolePreset on");
         Assert.Equal(WorldMapGenerator.TempPreset.SouthPole, MapGen.tempPreset);
