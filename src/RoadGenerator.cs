@@ -201,7 +201,7 @@ public class RoadGenerator : MonoBehaviour
                 }
             }
             // Unless a dirt tile is replaced, the tile is appended only when no tile is listed at
-            // the same cell and direction, so a cell is never listed twice.
+            // the same cell and direction, so no cell and direction is listed twice.
             if (!isSameType)
             {
                 if (!isListed)
