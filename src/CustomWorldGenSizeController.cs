@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Serialization.Formatters.Binary;
 
 using UnityEngine.UI;
 using UnityEngine;
@@ -221,7 +220,7 @@ public class CustomWorldGenSizeController : MonoBehaviour
             int ruineMaxCount = Mathf.CeilToInt((mapHeightSlider.value + mapWidthSlider.value) / 2);
 
             mapGen.ruinCount = ruineMaxCount;
-            ruinCountSlider.value = (float)ruineMaxCount;
+            ruinCountSlider.value = ruineMaxCount;
             ruinCountSlider.maxValue = 6;
         });
 
@@ -318,7 +317,7 @@ public class CustomWorldGenSizeController : MonoBehaviour
     {
         // Any string, including an empty one, hashes to an int. The same text therefore always
         // gives the same seeds within one runtime.
-        int hash = (newSeed).GetHashCode();
+        int hash = newSeed.GetHashCode();
 
         //sets the seeds in mapGen
         mapGen.worldSeed = hash;

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -80,7 +79,7 @@ public class CustomWorldGenTemperatureController : MonoBehaviour
         {
             // Only the temperature seed changes here, so only the temperature map is rebuilt. The
             // hash passes through float before rounding.
-            mapGen.tempSeed = Mathf.RoundToInt((float)(tempSeedTextInput.text.GetHashCode()));
+            mapGen.tempSeed = Mathf.RoundToInt(tempSeedTextInput.text.GetHashCode());
             mapGen.temperatureNoiseMap = mapGen.GenerateTemperature();
             mapGen.CreateTemperatureRegionTexture();
             mapGen.DrawPreview();

@@ -1,4 +1,3 @@
-using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -77,7 +76,7 @@ public class CustomWorldGenVolcanicController : MonoBehaviour
         {
             // Changing this seed also rebuilds elevation. AdjustElevationMap runs only after both
             // noise maps have been regenerated from current settings.
-            mapGen.volcanicSeed = Mathf.RoundToInt((float)(volcanicSeedTextInput.text.GetHashCode()));
+            mapGen.volcanicSeed = Mathf.RoundToInt(volcanicSeedTextInput.text.GetHashCode());
 
             mapGen.elevationNoiseMap = mapGen.GenerateElevation();
             mapGen.volcanicNoiseMap = mapGen.GenerateVolcanicActivity();

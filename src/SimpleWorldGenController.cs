@@ -127,7 +127,7 @@ public class SimpleWorldGenController : MonoBehaviour
         {
             // The numbers are the case labels of SetTempPreset: 2 is north, 3 is south and 4 is
             // both poles.
-            SetTempPreset(2); ;
+            SetTempPreset(2);
         });
         polarBoth.onValueChanged.AddListener((val) =>
         {

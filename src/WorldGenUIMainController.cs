@@ -92,7 +92,7 @@ public class WorldGenUIMainController : MonoBehaviour
     /// </summary>
     public void GoToSimpleWorldGen() 
     {
-        worldGenStartPanel.SetActive(false);;
+        worldGenStartPanel.SetActive(false);
         simpleWorldGenPanel.gameObject.SetActive(true);
         simpleWorldGenPanel.InitSimpleWorldGen();
 
