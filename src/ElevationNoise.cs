@@ -102,7 +102,7 @@ public static class ElevationNoise
     {
         float[,] noiseMap = generateRandomNoiseMap(mapWidth, mapHeight, seed, elevationNoiseScale, elevationOctaves, elevationPersistence, elevationLacunarity, elevationOffset);
 
-        float[] retArray = new float[mapHeight];
+        float[] mask = new float[mapHeight];
 
         //create local variables
         float maxNoiseHeight = float.MinValue;
@@ -110,14 +110,14 @@ public static class ElevationNoise
 
         for (int i = 0; i < mapHeight; i++)
         {
-            retArray[i] = i;
+            mask[i] = i;
         }
 
         for (int y = 0; y < mapHeight; y++)
         {
             for (int x = 0; x < mapWidth; x++)
             {
-                float waveValue = (float)retArray[y] / mapHeight;
+                float waveValue = mask[y] / mapHeight;
                 float noiseValue = Mathf.Lerp(noiseMap[x, y], waveValue, .45f);
                 noiseValue = Mathf.Pow(noiseValue, 0.75f);
 
@@ -152,7 +152,7 @@ public static class ElevationNoise
     {
         float[,] noiseMap = generateRandomNoiseMap(mapWidth, mapHeight, seed, elevationNoiseScale, elevationOctaves, elevationPersistence, elevationLacunarity, elevationOffset);
 
-        float[] retArray = new float[mapWidth];
+        float[] mask = new float[mapWidth];
 
         //create local variables
         float maxNoiseHeight = float.MinValue;
@@ -160,14 +160,14 @@ public static class ElevationNoise
 
         for (int i = 0; i < mapWidth; i++)
         {
-            retArray[i] = i;
+            mask[i] = i;
         }
 
         for (int y = 0; y < mapHeight; y++)
         {
             for (int x = 0; x < mapWidth; x++)
             {
-                float waveValue = (float)retArray[x] / mapWidth;
+                float waveValue = mask[x] / mapWidth;
                 float noiseValue = Mathf.Lerp(noiseMap[x, y], waveValue, .45f);
                 noiseValue = Mathf.Pow(noiseValue, 0.75f);
 
@@ -203,7 +203,7 @@ public static class ElevationNoise
     {
         float[,] noiseMap = generateRandomNoiseMap(mapWidth, mapHeight, seed, elevationNoiseScale, elevationOctaves, elevationPersistence, elevationLacunarity, elevationOffset);
 
-        float[] retArray = new float[mapHeight];
+        float[] mask = new float[mapHeight];
 
         //create local variables
         float maxNoiseHeight = float.MinValue;
@@ -211,14 +211,14 @@ public static class ElevationNoise
 
         for (int i = 0; i < mapHeight; i++)
         {
-            retArray[i] = mapHeight - i;
+            mask[i] = mapHeight - i;
         }
 
         for (int y = 0; y < mapHeight; y++)
         {
             for (int x = 0; x < mapWidth; x++)
             {
-                float waveValue = (float)retArray[y] / mapHeight;
+                float waveValue = mask[y] / mapHeight;
                 float noiseValue = Mathf.Lerp(noiseMap[x, y], waveValue, .45f);
                 noiseValue = Mathf.Pow(noiseValue, 0.75f);
 
@@ -254,7 +254,7 @@ public static class ElevationNoise
     {
         float[,] noiseMap = generateRandomNoiseMap(mapWidth, mapHeight, seed, elevationNoiseScale, elevationOctaves, elevationPersistence, elevationLacunarity, elevationOffset);
 
-        float[] retArray = new float[mapWidth];
+        float[] mask = new float[mapWidth];
 
         //create local variables
         float maxNoiseHeight = float.MinValue;
@@ -263,14 +263,14 @@ public static class ElevationNoise
 
         for (int i = 0; i < mapWidth; i++)
         {
-            retArray[i] = mapWidth - i;
+            mask[i] = mapWidth - i;
         }
 
         for (int y = 0; y < mapHeight; y++)
         {
             for (int x = 0; x < mapWidth; x++)
             {
-                float waveValue = (float)retArray[x] / mapWidth;
+                float waveValue = mask[x] / mapWidth;
                 float noiseValue = Mathf.Lerp(noiseMap[x, y], waveValue, .45f);
                 noiseValue = Mathf.Pow(noiseValue, 0.75f);
 
@@ -303,7 +303,7 @@ public static class ElevationNoise
     {
         float[,] noiseMap = generateRandomNoiseMap(mapWidth, mapHeight, seed, elevationNoiseScale, elevationOctaves, elevationPersistence, elevationLacunarity, elevationOffset);
 
-        float[,] retArray = new float[mapWidth, mapHeight];
+        float[,] mask = new float[mapWidth, mapHeight];
 
         //create local variables
         float maxNoiseHeight = float.MinValue;
@@ -319,9 +319,9 @@ public static class ElevationNoise
         {
             for (int x = 0; x < mapWidth; x++)
             {
-                float xDistanceFromCenter = Mathf.Abs((halfWidth - (float)x)) / xRange;
-                float yDistanceFromCenter = Mathf.Abs((halfHeight - (float)y)) / yRange;
-                retArray[x, y] = Math.Abs(xDistanceFromCenter + yDistanceFromCenter); //Absolute value seems to get lower result than Math.Max.
+                float xDistanceFromCenter = Mathf.Abs(halfWidth - x) / xRange;
+                float yDistanceFromCenter = Mathf.Abs(halfHeight - y) / yRange;
+                mask[x, y] = Math.Abs(xDistanceFromCenter + yDistanceFromCenter); //Absolute value seems to get lower result than Math.Max.
             }
         }
 
@@ -329,7 +329,7 @@ public static class ElevationNoise
         {
             for (int x = 0; x < mapWidth; x++)
             {
-                float waveValue = (float)retArray[x, y];
+                float waveValue = mask[x, y];
                 float noiseValue = Mathf.Pow(Mathf.Lerp(noiseMap[x, y], waveValue, .5f), .65f);
 
                 if (noiseValue > maxNoiseHeight)
@@ -365,7 +365,7 @@ public static class ElevationNoise
     {
         float[,] noiseMap = generateRandomNoiseMap(mapWidth, mapHeight, seed, elevationNoiseScale, elevationOctaves, elevationPersistence, elevationLacunarity, elevationOffset);
 
-        float[,] retArray = new float[mapWidth, mapHeight];
+        float[,] mask = new float[mapWidth, mapHeight];
 
         //create local variables
         float maxNoiseHeight = float.MinValue;
@@ -380,7 +380,7 @@ public static class ElevationNoise
             {
                 float xSpace = (halfMapX - Mathf.Abs(halfMapX - x)) / halfMapX;
                 float ySpace = (halfMapY - Mathf.Abs(halfMapY - y)) / halfMapY;
-                retArray[x, y] = Math.Abs(xSpace + ySpace);
+                mask[x, y] = Math.Abs(xSpace + ySpace);
             }
         }
 
@@ -388,7 +388,7 @@ public static class ElevationNoise
         {
             for (int x = 0; x < mapWidth; x++)
             {
-                float waveValue = (float)retArray[x, y];
+                float waveValue = mask[x, y];
                 float noiseValue = Mathf.Pow(Mathf.Lerp(noiseMap[x, y], waveValue, .5f), 1.8f);
 
                 if (noiseValue > maxNoiseHeight)
@@ -423,7 +423,7 @@ public static class ElevationNoise
     {
         float[,] noiseMap = generateRandomNoiseMap(mapWidth, mapHeight, seed, elevationNoiseScale, elevationOctaves, elevationPersistence, elevationLacunarity, elevationOffset);
 
-        float[] retArray = new float[mapWidth];
+        float[] mask = new float[mapWidth];
 
         //create local variables
         float maxNoiseHeight = float.MinValue;
@@ -434,14 +434,14 @@ public static class ElevationNoise
         for (int x = 0; x < mapWidth; x++)
         {
             float space = (halfX - Mathf.Abs(halfX - x));
-            retArray[x] = space / halfX;
+            mask[x] = space / halfX;
         }
 
         for (int y = 0; y < mapHeight; y++)
         {
             for (int x = 0; x < mapWidth; x++)
             {
-                float waveValue = (float)retArray[x];
+                float waveValue = mask[x];
                 float noiseValue = Mathf.Pow(Mathf.Lerp(noiseMap[x, y], waveValue, .45f), 1.2f);
 
                 if (noiseValue > maxNoiseHeight)
@@ -476,7 +476,7 @@ public static class ElevationNoise
     {
         float[,] noiseMap = generateRandomNoiseMap(mapWidth, mapHeight, seed, elevationNoiseScale, elevationOctaves, elevationPersistence, elevationLacunarity, elevationOffset);
 
-        float[] retArray = new float[mapHeight];
+        float[] mask = new float[mapHeight];
 
         //create local variables
         float maxNoiseHeight = float.MinValue;
@@ -487,14 +487,14 @@ public static class ElevationNoise
         for (int y = 0; y < mapHeight; y++)
         {
             float space = (halfY - Mathf.Abs(halfY - y));
-            retArray[y] = space / halfY;
+            mask[y] = space / halfY;
         }
 
         for (int y = 0; y < mapHeight; y++)
         {
             for (int x = 0; x < mapWidth; x++)
             {
-                float waveValue = (float)retArray[y];
+                float waveValue = mask[y];
                 float noiseValue = Mathf.Pow(Mathf.Lerp(noiseMap[x, y], waveValue, .45f), 1.2f);
 
                 if (noiseValue > maxNoiseHeight)

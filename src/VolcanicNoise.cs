@@ -13,13 +13,11 @@ public static class VolcanicNoise
     {
         float[,] volcanicMap = new float[mapWidth, mapHeight];
 
-        // The outer index runs to mapWidth and the inner to mapHeight, which matches the array's
-        // [mapWidth, mapHeight] shape, so the swapped names y and x here still stay in bounds.
-        for (int y = 0; y < mapWidth; y++)
+        for (int x = 0; x < mapWidth; x++)
         {
-            for (int x = 0; x < mapHeight; x++)
+            for (int y = 0; y < mapHeight; y++)
             {
-                volcanicMap[y, x] = 0.25f;
+                volcanicMap[x, y] = 0.25f;
             }
         }
         return volcanicMap;
