@@ -46,7 +46,7 @@ public class DrawLines
 
     public void DrawSineWave(LineRenderer lineRenderer, Vector3 startPoint, float amplitude, float wavelength)
     {
-        float x = 0f, y = 0f; ;
+        float x = 0f, y = 0f;
         float offset = (2*Mathf.PI) / wavelength;
         lineRenderer.positionCount = 200;
         for (int i = 0; i < lineRenderer.positionCount; i++)

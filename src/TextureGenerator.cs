@@ -3,7 +3,7 @@ using UnityEngine;
 public static class TextureGenerator
 {
 	//generation worthy Texture2D's from pertinent info
-	public static Texture2D TextureFromElevationColorMap(Color[] colorMap, int width, int height) {
+	public static Texture2D TextureFromColorMap(Color[] colorMap, int width, int height) {
 		Texture2D texture = new Texture2D(width, height);
 
 		//proper rendering methods
@@ -37,7 +37,7 @@ public static class TextureGenerator
             }
         }
 
-        return TextureFromElevationColorMap(colorMap, width, height);
+        return TextureFromColorMap(colorMap, width, height);
     }
 
     public static Texture2D TextureFromTempMap(float[,] heightMap) {
@@ -52,7 +52,7 @@ public static class TextureGenerator
             }
         }
 
-        return TextureFromElevationColorMap(colorMap, width, height);
+        return TextureFromColorMap(colorMap, width, height);
     }
 
     public static Texture2D TextureFromPrecipMap(float[,] precipitationNoiseMap) {
@@ -67,7 +67,7 @@ public static class TextureGenerator
             }
         }
 
-        return TextureFromElevationColorMap(colorMap, width, height);
+        return TextureFromColorMap(colorMap, width, height);
     }
 
     public static Texture2D TextureFromMagicMap(float[,] magicNoiseMap) {
@@ -82,7 +82,7 @@ public static class TextureGenerator
             }
         }
 
-        return TextureFromElevationColorMap(colorMap, width, height);
+        return TextureFromColorMap(colorMap, width, height);
     }
 
     public static Texture2D BuildWorldMap(Texture2D[,] worldTextures)

@@ -101,18 +101,16 @@ public class World
         // The grid is indexed [x, y] with x below width and y below height. GetTileAt uses the
         // same order.
         this.WorldMap = new WorldTile[width, height];
+        for (int y = 0; y < height; y++)
         {
-            for (int y = 0; y < height; y++)
+            for (int x = 0; x < width; x++)
             {
-                for (int x = 0; x < width; x++)
-                {
-                    // Each tile gets this world as a back-reference while the constructor is still
-                    // running, so the region lists and seeds are still unset when WorldTile
-                    // receives it.
-                    this.WorldMap[x, y] = new WorldTile(this, x, y, elevationMap[x, y], volcanicMap[x, y], tempMap[x, y], precipMap[x, y], magicMap[x, y]);
-                }
+                // Each tile gets this world as a back-reference while the constructor is still
+                // running, so the region lists and seeds are still unset when WorldTile
+                // receives it.
+                this.WorldMap[x, y] = new WorldTile(this, x, y, elevationMap[x, y], volcanicMap[x, y], tempMap[x, y], precipMap[x, y], magicMap[x, y]);
             }
-        };
+        }
 
         
 

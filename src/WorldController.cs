@@ -93,13 +93,13 @@ public class WorldController : MonoBehaviour
                     worldTile.transform.SetParent(this.transform, true);
 
 
-                    SpriteRenderer parentSr = worldTile.AddComponent<SpriteRenderer>();
-                    parentSr.sprite = Resources.Load<Sprite>(World.WorldMap[x, y].BiomeSpritePath);
-                    parentSr.spriteSortPoint = SpriteSortPoint.Pivot;
+                    SpriteRenderer tileRenderer = worldTile.AddComponent<SpriteRenderer>();
+                    tileRenderer.sprite = Resources.Load<Sprite>(World.WorldMap[x, y].BiomeSpritePath);
+                    tileRenderer.spriteSortPoint = SpriteSortPoint.Pivot;
                     // Every biome shares one sorting layer, and sortingOrder decides which
                     // overlapping rotated sprite is drawn on top. For example, Glacier (18) covers
                     // Summit (17), which covers Tundra (16).
-                    parentSr.sortingLayerID = SortingLayer.NameToID("BiomeTiles");
+                    tileRenderer.sortingLayerID = SortingLayer.NameToID("BiomeTiles");
 
                     // Only some biomes are tinted with BiomeColor, given as RGBA components 0..3.
                     // The rest keep the sprite's own colours. A biome not listed keeps
@@ -107,94 +107,94 @@ public class WorldController : MonoBehaviour
                     switch (World.WorldMap[x, y].BiomeClass)
                     {
                         case WorldTile.TileBiome.Summit:
-                            parentSr.sortingOrder = 17;
-                            parentSr.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
+                            tileRenderer.sortingOrder = 17;
+                            tileRenderer.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
                             break;
 
                         case WorldTile.TileBiome.Glacier:
-                            parentSr.sortingOrder = 18;
+                            tileRenderer.sortingOrder = 18;
                             break;
 
                         case WorldTile.TileBiome.TropicalRainforest:
-                            parentSr.sortingOrder = 13;
+                            tileRenderer.sortingOrder = 13;
                             break;
 
                         case WorldTile.TileBiome.Swamp:
-                            parentSr.sortingOrder = 7;
+                            tileRenderer.sortingOrder = 7;
                             break;
 
                         case WorldTile.TileBiome.Savannah:
-                            parentSr.sortingOrder = 9;
-                            parentSr.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
+                            tileRenderer.sortingOrder = 9;
+                            tileRenderer.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
                             break;
 
                         case WorldTile.TileBiome.Desert:
-                            parentSr.sortingOrder = 11;
-                            parentSr.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
+                            tileRenderer.sortingOrder = 11;
+                            tileRenderer.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
                             break;
 
                         case WorldTile.TileBiome.SeasonalForest:
-                            parentSr.sortingOrder = 14;      
+                            tileRenderer.sortingOrder = 14;      
                             break;
 
                         case WorldTile.TileBiome.AridBadlands:                                                  
-                            parentSr.sortingOrder = 10;
-                            parentSr.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
+                            tileRenderer.sortingOrder = 10;
+                            tileRenderer.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
                             break;
 
                         case WorldTile.TileBiome.Lake:
                             // Lakes move to their own layer, so their order 1 is compared only
                             // with other sprites on WaterFeatures.
-                            parentSr.sortingLayerID = SortingLayer.NameToID("WaterFeatures");
-                            parentSr.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
-                            parentSr.sortingOrder = 1;
+                            tileRenderer.sortingLayerID = SortingLayer.NameToID("WaterFeatures");
+                            tileRenderer.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
+                            tileRenderer.sortingOrder = 1;
                             break;
 
                         case WorldTile.TileBiome.TemperateRainforest:                     
-                            parentSr.sortingOrder = 12;
+                            tileRenderer.sortingOrder = 12;
                             break;
 
                         case WorldTile.TileBiome.Marsh:
-                            parentSr.sortingOrder = 6;                         
+                            tileRenderer.sortingOrder = 6;                         
                             break;
 
                         case WorldTile.TileBiome.Grasslands:
-                            parentSr.sortingOrder = 8;                           
+                            tileRenderer.sortingOrder = 8;                           
                             break;
 
                         case WorldTile.TileBiome.Taiga:
-                            parentSr.sortingOrder = 15;    
+                            tileRenderer.sortingOrder = 15;    
                             break;
 
                         case WorldTile.TileBiome.Bog:
-                            parentSr.sortingOrder = 5;                      
+                            tileRenderer.sortingOrder = 5;                      
                             break;
 
                         case WorldTile.TileBiome.Tundra:
-                            parentSr.sortingOrder = 16;
-                            parentSr.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
+                            tileRenderer.sortingOrder = 16;
+                            tileRenderer.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
                             break;
 
                         case WorldTile.TileBiome.TropicalBeach:                   
-                            parentSr.sortingOrder = 4;
+                            tileRenderer.sortingOrder = 4;
                             break;
 
                         case WorldTile.TileBiome.RockyShore:
-                            parentSr.sortingOrder = 3;                            
+                            tileRenderer.sortingOrder = 3;                            
                             break;
 
                         case WorldTile.TileBiome.ShallowSea: 
-                            parentSr.sortingOrder = 0;                         
-                            parentSr.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
+                            tileRenderer.sortingOrder = 0;                         
+                            tileRenderer.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
                             break;
 
                         case WorldTile.TileBiome.OpenOcean:
-                            parentSr.sortingOrder = 1;
-                            parentSr.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
+                            tileRenderer.sortingOrder = 1;
+                            tileRenderer.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
                             break;
 
                         case WorldTile.TileBiome.IceSheet:
-                            parentSr.sortingOrder = 2;
+                            tileRenderer.sortingOrder = 2;
                             break;
 
                     }
@@ -242,12 +242,12 @@ public class WorldController : MonoBehaviour
                     worldTile.transform.SetParent(this.transform, true);
 
 
-                    SpriteRenderer parentSr = worldTile.AddComponent<SpriteRenderer>();
-                    parentSr.sprite = Resources.Load<Sprite>(World.WorldMap[x, y].BiomeSpritePath);
-                    parentSr.spriteSortPoint = SpriteSortPoint.Pivot;
-                    parentSr.sortingLayerID = SortingLayer.NameToID("WaterFeatures");
-                    parentSr.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
-                    parentSr.sortingOrder = 1;
+                    SpriteRenderer tileRenderer = worldTile.AddComponent<SpriteRenderer>();
+                    tileRenderer.sprite = Resources.Load<Sprite>(World.WorldMap[x, y].BiomeSpritePath);
+                    tileRenderer.spriteSortPoint = SpriteSortPoint.Pivot;
+                    tileRenderer.sortingLayerID = SortingLayer.NameToID("WaterFeatures");
+                    tileRenderer.color = new Color(World.WorldMap[x, y].BiomeColor[0], World.WorldMap[x, y].BiomeColor[1], World.WorldMap[x, y].BiomeColor[2], World.WorldMap[x, y].BiomeColor[3]);
+                    tileRenderer.sortingOrder = 1;
                    
 
                     int degreeToRotate = rand.Next(-360, 360);

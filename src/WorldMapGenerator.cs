@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using System.Timers;
 using UnityEngine.UI;
 
 #region WorldMapGenerator Class
@@ -849,7 +848,7 @@ public class WorldMapGenerator : MonoBehaviour
         }
         else if (drawMode == DrawMode.RegionMap)
         {
-            display.DrawTexture(TextureGenerator.TextureFromElevationColorMap(elevationRegionMap, mapWidth, mapHeight));
+            display.DrawTexture(TextureGenerator.TextureFromColorMap(elevationRegionMap, mapWidth, mapHeight));
         }
         else if (drawMode == DrawMode.VolcanicMap)
         {
@@ -858,7 +857,7 @@ public class WorldMapGenerator : MonoBehaviour
         }
         else if (drawMode == DrawMode.VolcanicRegions)
         {
-            display.DrawTexture(TextureGenerator.TextureFromElevationColorMap(volcanicRegionMap, mapWidth, mapHeight));
+            display.DrawTexture(TextureGenerator.TextureFromColorMap(volcanicRegionMap, mapWidth, mapHeight));
         }
         else if (drawMode == DrawMode.TemperatureMap)
         {
@@ -866,7 +865,7 @@ public class WorldMapGenerator : MonoBehaviour
         }
         else if (drawMode == DrawMode.ClimateZones)
         {
-            display.DrawTexture(TextureGenerator.TextureFromElevationColorMap(climateMap, mapWidth, mapHeight));
+            display.DrawTexture(TextureGenerator.TextureFromColorMap(climateMap, mapWidth, mapHeight));
         }
         else if (drawMode == DrawMode.PrecipitationMap)
         {
@@ -874,7 +873,7 @@ public class WorldMapGenerator : MonoBehaviour
         }
         else if (drawMode == DrawMode.PrecipZone)
         {
-            display.DrawTexture(TextureGenerator.TextureFromElevationColorMap(precipZoneMap, mapWidth, mapHeight));
+            display.DrawTexture(TextureGenerator.TextureFromColorMap(precipZoneMap, mapWidth, mapHeight));
         }
         else if (drawMode == DrawMode.MagicMap)
         {
@@ -882,11 +881,11 @@ public class WorldMapGenerator : MonoBehaviour
         }
         else if (drawMode == DrawMode.MagicZones)
         {
-            display.DrawTexture(TextureGenerator.TextureFromElevationColorMap(magicMap, mapWidth, mapHeight));
+            display.DrawTexture(TextureGenerator.TextureFromColorMap(magicMap, mapWidth, mapHeight));
         }
         else if (drawMode == DrawMode.BiomeMap)
         {
-            display.DrawTexture(TextureGenerator.TextureFromElevationColorMap(biomePreview, mapWidth, mapHeight));
+            display.DrawTexture(TextureGenerator.TextureFromColorMap(biomePreview, mapWidth, mapHeight));
         }
     }
     #endregion

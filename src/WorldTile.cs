@@ -416,7 +416,7 @@ public class WorldTile {
         {
             MagicClass = TileEnergy.Blessed;
             EnergyDescription = "This area has been consecrated by the gods.";
-        };
+        }
     }
 
     //assigns biome strings and classes to tiles based on tile heightClass, temperature, and rainfall
