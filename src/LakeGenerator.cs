@@ -239,20 +239,20 @@ public class LakeGenerator : MonoBehaviour
     private void FinalizeLake(List<WaterFeatureTile> lakeTiles, WaterFeatureTile finalTile, int wsNumber, int startX, int startY)
     {
         //set this lakes number as the concat of the previous waters number with a suffix of type
-        string wfNumber = wsNumber + finalTile.Type.ToString() + " - Start:" + startX + ":" + startY + "->End:" + finalTile.CoordX + ":" + finalTile.CoordY;
+        string lakeName = wsNumber + finalTile.Type.ToString() + " - Start:" + startX + ":" + startY + "->End:" + finalTile.CoordX + ":" + finalTile.CoordY;
 
         //for each tile in Lake Tiles
         foreach (WaterFeatureTile wft in lakeTiles)
         {
             //set the number for this lake equal to "belongsTo"
-            wft.BelongsTo = wfNumber;
+            wft.BelongsTo = lakeName;
             wft.SpritePath = SelectLakeSprite(wft);
             //write over this position in the 2d array to include any changes (such as lake sprite)
             wfController.LakeTiles[wft.CoordX, wft.CoordY] = wft;
         }
 
         //create a new lake with the following values
-        Lake newLake = new Lake(lakeTiles, wfNumber);
+        Lake newLake = new Lake(lakeTiles, lakeName);
         newLake.StartX = startX;
         newLake.StartY = startY;
         newLake.EndX = finalTile.CoordX;
@@ -288,7 +288,7 @@ public class LakeGenerator : MonoBehaviour
                     int listLength = paths.Length;
                     int selector = wfController.RNG.Next(0, listLength);
 
-                    path = path = paths[selector];
+                    path = paths[selector];
                     break;
                 }
                 if (wft.Size == wfController.WaterFeatureClasses[i].Size & wft.Length == wfController.WaterFeatureClasses[i].Length)

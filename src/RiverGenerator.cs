@@ -424,8 +424,7 @@ public class RiverGenerator : MonoBehaviour
     /// </summary>
     private void AddStrengthToMergedRiver(float strengthAdd, int currentX, int currentY)
     {
-        string belongsTo = "";
-        belongsTo = wfController.RiverTiles[currentX, currentY].BelongsTo;
+        string belongsTo = wfController.RiverTiles[currentX, currentY].BelongsTo;
         foreach (River river in wfController.Rivers)
         {
             if (river.Name == belongsTo)
@@ -491,8 +490,8 @@ public class RiverGenerator : MonoBehaviour
                     int arrayLength = lakeSprite.Length;
                     // Random.Next's upper bound is exclusive, so passing the length can pick every
                     // sprite; with one sprite the range is 0 to 1, which returns 0.
-                    var rng = wfController.RNG.Next(0, arrayLength);
-                    spriteAddress = lakeSprite[rng];
+                    var choice = wfController.RNG.Next(0, arrayLength);
+                    spriteAddress = lakeSprite[choice];
                     break;
 
                 }
@@ -500,8 +499,8 @@ public class RiverGenerator : MonoBehaviour
                 {
                     string[] spriteArray = wfController.WaterFeatureClasses[i].SpritePaths;
                     int arrayLength = spriteArray.Length;
-                    var rng = wfController.RNG.Next(0, arrayLength);
-                    spriteAddress = spriteAddress = spriteArray[rng];
+                    var choice = wfController.RNG.Next(0, arrayLength);
+                    spriteAddress = spriteArray[choice];
                     break;
                 }
                 else
@@ -510,43 +509,43 @@ public class RiverGenerator : MonoBehaviour
                     {
                         string[] spriteArray = wfController.WaterFeatureClasses[i].SpritePaths;
                         int arrayLength = spriteArray.Length;
-                        int rng = 0;
+                        int choice = 0;
                         // Straight flows draw from the first half of the sprite array and diagonal
                         // flows from the second half; for 8 sprites, straight picks 0..3 and
                         // diagonal 4..7.
                         switch (wft.Flow)
                         {
                             case WaterFeatureTile.WaterFlow.North:
-                                rng = wfController.RNG.Next(0, (arrayLength / 2));
-                                spriteAddress = spriteArray[rng];
+                                choice = wfController.RNG.Next(0, (arrayLength / 2));
+                                spriteAddress = spriteArray[choice];
                                 break;
                             case WaterFeatureTile.WaterFlow.NorthEast:
-                                rng = wfController.RNG.Next((arrayLength / 2), (arrayLength));
-                                spriteAddress = spriteArray[rng];
+                                choice = wfController.RNG.Next((arrayLength / 2), (arrayLength));
+                                spriteAddress = spriteArray[choice];
                                 break;
                             case WaterFeatureTile.WaterFlow.East:
-                                rng = wfController.RNG.Next(0, (arrayLength / 2));
-                                spriteAddress = spriteArray[rng];
+                                choice = wfController.RNG.Next(0, (arrayLength / 2));
+                                spriteAddress = spriteArray[choice];
                                 break;
                             case WaterFeatureTile.WaterFlow.SouthEast:
-                                rng = wfController.RNG.Next((arrayLength / 2), (arrayLength));
-                                spriteAddress = spriteArray[rng];
+                                choice = wfController.RNG.Next((arrayLength / 2), (arrayLength));
+                                spriteAddress = spriteArray[choice];
                                 break;
                             case WaterFeatureTile.WaterFlow.South:
-                                rng = wfController.RNG.Next(0, (arrayLength / 2));
-                                spriteAddress = spriteArray[rng];
+                                choice = wfController.RNG.Next(0, (arrayLength / 2));
+                                spriteAddress = spriteArray[choice];
                                 break;
                             case WaterFeatureTile.WaterFlow.SouthWest:
-                                rng = wfController.RNG.Next((arrayLength / 2), (arrayLength));
-                                spriteAddress = spriteArray[rng];
+                                choice = wfController.RNG.Next((arrayLength / 2), (arrayLength));
+                                spriteAddress = spriteArray[choice];
                                 break;
                             case WaterFeatureTile.WaterFlow.West:
-                                rng = wfController.RNG.Next(0, (arrayLength / 2));
-                                spriteAddress = spriteArray[rng];
+                                choice = wfController.RNG.Next(0, (arrayLength / 2));
+                                spriteAddress = spriteArray[choice];
                                 break;
                             case WaterFeatureTile.WaterFlow.NorthWest:
-                                rng = wfController.RNG.Next((arrayLength / 2), (arrayLength));
-                                spriteAddress = spriteArray[rng];
+                                choice = wfController.RNG.Next((arrayLength / 2), (arrayLength));
+                                spriteAddress = spriteArray[choice];
                                 break;
                             default:
                                 break;
