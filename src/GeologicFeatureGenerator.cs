@@ -721,7 +721,6 @@ public class GeologicFeatureGenerator : MonoBehaviour
                                     caveTile.Type = GeologicFeatureTile.GeoFeatureType.CaveEntrance;
                                     caveTile.CoordX = xx;
                                     caveTile.CoordY = yy;
-                                    newTile.BelongsTo = "Sink Hole -" + xx + ":" + yy;
                                     caveTile.Description = "Cave Entrance";
                                     caveTile.SpritePath = SelectSprite(caveTile);
                                     gfController.CaveEntranceTiles[xx, yy] = caveTile;
@@ -972,7 +971,7 @@ public class GeologicFeatureGenerator : MonoBehaviour
     /// </summary>
     private string SelectSprite(GeologicFeatureTile tile)
     {
-        string SpritePath = null;
+        string path = null;
         for (int i = 0; i < gfController.geologicFeatureClasses.Length; i++)
         {
             if (tile.Type == gfController.geologicFeatureClasses[i].Type)
@@ -981,16 +980,16 @@ public class GeologicFeatureGenerator : MonoBehaviour
                 int max = spritePaths.Length;
                 // Uses the shared RNG, so a sprite pick shifts every later roll in the run. Adding
                 // or removing a SelectSprite call changes the features generated after it.
-                int rng = gfController.RNG.Next(0, max);
-                SpritePath = spritePaths[rng];
+                int choice = gfController.RNG.Next(0, max);
+                path = spritePaths[choice];
                 break;
             }
         }
-        if (SpritePath == null)
+        if (path == null)
         {
             Debug.Log("No Sprite Was Chosen For GeologicFeatureTile: " + tile.CoordX + ":" + tile.CoordY + ":" + tile.Description);
         }
-        return SpritePath;
+        return path;
     }
 
     /// <summary>
