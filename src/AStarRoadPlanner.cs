@@ -111,17 +111,17 @@ public class AStarRoadPlanner : MonoBehaviour
 
                 // Parent links run back to the start step, whose Parent is null, and that null
                 // ends the walk.
-                ShortestPathStep temp2step = currentStep;
+                ShortestPathStep pathStep = currentStep;
 
                 //loop through parent tiles
                 do
                 {
 
-                Road.Add(temp2step);
-               temp2step = temp2step.Parent;
+                Road.Add(pathStep);
+               pathStep = pathStep.Parent;
                 }
       
-                while (temp2step != null);
+                while (pathStep != null);
 
                 pathSuccess = true;
                 // Clearing here means that only a failed search leaves the lists holding data.
@@ -140,7 +140,7 @@ public class AStarRoadPlanner : MonoBehaviour
                 bool foundInOpenList = false;
                 bool foundInClosedList = false;
 
-                ShortestPathStep tempStep = null;
+                ShortestPathStep queuedStep = null;
 
 
 
@@ -166,7 +166,7 @@ public class AStarRoadPlanner : MonoBehaviour
                     if (step.X == sStep.X && step.Y == sStep.Y)
                     {
                         foundInOpenList = true;
-                        tempStep = sStep;
+                        queuedStep = sStep;
                         break;
                     }
                 }
@@ -191,10 +191,10 @@ public class AStarRoadPlanner : MonoBehaviour
 
                     // A cheaper path to a tile already queued replaces the old entry, so the sort
                     // order and the better parent both stay correct.
-                    if (step.GScore < tempStep.GScore)
+                    if (step.GScore < queuedStep.GScore)
                     {
                         
-                        openSteps.Remove(tempStep);
+                        openSteps.Remove(queuedStep);
                         InsertInOpenSteps(step, step.FScore);
                         
                     }
@@ -451,121 +451,121 @@ public class AStarRoadPlanner : MonoBehaviour
    
 
         //south tile
-        ShortestPathStep tempStep = new ShortestPathStep(currentStepX, currentStepY + 1);
+        ShortestPathStep adjacentStep = new ShortestPathStep(currentStepX, currentStepY + 1);
 
-        if (IsInBounds(tempStep.X, tempStep.Y) && IsPassable(tempStep.X, tempStep.Y))
+        if (IsInBounds(adjacentStep.X, adjacentStep.Y) && IsPassable(adjacentStep.X, adjacentStep.Y))
         {
-            tempStep.IsDiagonal = false;
-            tempStep.MoveCost = CalculateMovementCost(tempStep.X, tempStep.Y, tempStep.IsDiagonal);
-            tempStep.Parent = step;
-            tempStep.Direction = ConstructionTile.RoadDirection.South;
+            adjacentStep.IsDiagonal = false;
+            adjacentStep.MoveCost = CalculateMovementCost(adjacentStep.X, adjacentStep.Y, adjacentStep.IsDiagonal);
+            adjacentStep.Parent = step;
+            adjacentStep.Direction = ConstructionTile.RoadDirection.South;
 
-            AdjacentTiles.Add(tempStep);
+            AdjacentTiles.Add(adjacentStep);
 
         }
 
         //southwest tile
-        tempStep = new ShortestPathStep(currentStepX + 1, currentStepY + 1);
+        adjacentStep = new ShortestPathStep(currentStepX + 1, currentStepY + 1);
 
-        if (IsInBounds(tempStep.X, tempStep.Y) && IsPassable(tempStep.X, tempStep.Y))
+        if (IsInBounds(adjacentStep.X, adjacentStep.Y) && IsPassable(adjacentStep.X, adjacentStep.Y))
         {
-            tempStep.IsDiagonal = true;
-            tempStep.MoveCost = CalculateMovementCost(tempStep.X, tempStep.Y, tempStep.IsDiagonal);
-            tempStep.Parent = step;
-           tempStep.Direction = ConstructionTile.RoadDirection.SouthWest;
+            adjacentStep.IsDiagonal = true;
+            adjacentStep.MoveCost = CalculateMovementCost(adjacentStep.X, adjacentStep.Y, adjacentStep.IsDiagonal);
+            adjacentStep.Parent = step;
+           adjacentStep.Direction = ConstructionTile.RoadDirection.SouthWest;
 
-            AdjacentTiles.Add(tempStep);
+            AdjacentTiles.Add(adjacentStep);
 
         }
 
 
         //west tile
-        tempStep = new ShortestPathStep(currentStepX + 1, currentStepY);
+        adjacentStep = new ShortestPathStep(currentStepX + 1, currentStepY);
 
-        if (IsInBounds(tempStep.X, tempStep.Y) && IsPassable(tempStep.X, tempStep.Y))
+        if (IsInBounds(adjacentStep.X, adjacentStep.Y) && IsPassable(adjacentStep.X, adjacentStep.Y))
         {
-            tempStep.IsDiagonal = false;
-            tempStep.MoveCost = CalculateMovementCost(tempStep.X, tempStep.Y, tempStep.IsDiagonal);
-            tempStep.Parent = step;
-           tempStep.Direction = ConstructionTile.RoadDirection.West;
+            adjacentStep.IsDiagonal = false;
+            adjacentStep.MoveCost = CalculateMovementCost(adjacentStep.X, adjacentStep.Y, adjacentStep.IsDiagonal);
+            adjacentStep.Parent = step;
+           adjacentStep.Direction = ConstructionTile.RoadDirection.West;
 
-            AdjacentTiles.Add(tempStep);
+            AdjacentTiles.Add(adjacentStep);
 
         }
 
 
         //northwest tile
-        tempStep = new ShortestPathStep(currentStepX + 1, currentStepY - 1);
+        adjacentStep = new ShortestPathStep(currentStepX + 1, currentStepY - 1);
 
-        if (IsInBounds(tempStep.X, tempStep.Y) && IsPassable(tempStep.X, tempStep.Y))
+        if (IsInBounds(adjacentStep.X, adjacentStep.Y) && IsPassable(adjacentStep.X, adjacentStep.Y))
         {
             
-            tempStep.IsDiagonal = true;
-            tempStep.MoveCost = CalculateMovementCost(tempStep.X, tempStep.Y, tempStep.IsDiagonal);
-            tempStep.Parent = step;
-            tempStep.Direction = ConstructionTile.RoadDirection.NorthWest;
+            adjacentStep.IsDiagonal = true;
+            adjacentStep.MoveCost = CalculateMovementCost(adjacentStep.X, adjacentStep.Y, adjacentStep.IsDiagonal);
+            adjacentStep.Parent = step;
+            adjacentStep.Direction = ConstructionTile.RoadDirection.NorthWest;
 
-            AdjacentTiles.Add(tempStep);
+            AdjacentTiles.Add(adjacentStep);
 
         }
 
         //north tile
-        tempStep = new ShortestPathStep(currentStepX, currentStepY -1);
+        adjacentStep = new ShortestPathStep(currentStepX, currentStepY -1);
 
-        if (IsInBounds(tempStep.X, tempStep.Y) && IsPassable(tempStep.X, tempStep.Y))
+        if (IsInBounds(adjacentStep.X, adjacentStep.Y) && IsPassable(adjacentStep.X, adjacentStep.Y))
         {
             
-            tempStep.IsDiagonal = false;
-            tempStep.MoveCost = CalculateMovementCost(tempStep.X, tempStep.Y, tempStep.IsDiagonal);
-            tempStep.Parent = step;
-            tempStep.Direction = ConstructionTile.RoadDirection.North;
+            adjacentStep.IsDiagonal = false;
+            adjacentStep.MoveCost = CalculateMovementCost(adjacentStep.X, adjacentStep.Y, adjacentStep.IsDiagonal);
+            adjacentStep.Parent = step;
+            adjacentStep.Direction = ConstructionTile.RoadDirection.North;
 
-            AdjacentTiles.Add(tempStep);
+            AdjacentTiles.Add(adjacentStep);
 
         }
 
         //northeast tile
-        tempStep = new ShortestPathStep(currentStepX -1 , currentStepY -1);
+        adjacentStep = new ShortestPathStep(currentStepX -1 , currentStepY -1);
 
-        if (IsInBounds(tempStep.X, tempStep.Y) && IsPassable(tempStep.X, tempStep.Y))
+        if (IsInBounds(adjacentStep.X, adjacentStep.Y) && IsPassable(adjacentStep.X, adjacentStep.Y))
         {
             
-            tempStep.IsDiagonal = true;
-            tempStep.MoveCost = CalculateMovementCost(tempStep.X, tempStep.Y, tempStep.IsDiagonal);
-            tempStep.Parent = step;
-            tempStep.Direction = ConstructionTile.RoadDirection.NorthEast;
+            adjacentStep.IsDiagonal = true;
+            adjacentStep.MoveCost = CalculateMovementCost(adjacentStep.X, adjacentStep.Y, adjacentStep.IsDiagonal);
+            adjacentStep.Parent = step;
+            adjacentStep.Direction = ConstructionTile.RoadDirection.NorthEast;
 
-            AdjacentTiles.Add(tempStep);
+            AdjacentTiles.Add(adjacentStep);
 
         }
 
         //east tile
-        tempStep = new ShortestPathStep(currentStepX -1 , currentStepY);
+        adjacentStep = new ShortestPathStep(currentStepX -1 , currentStepY);
 
-        if (IsInBounds(tempStep.X, tempStep.Y) && IsPassable(tempStep.X, tempStep.Y))
+        if (IsInBounds(adjacentStep.X, adjacentStep.Y) && IsPassable(adjacentStep.X, adjacentStep.Y))
         {
             
-            tempStep.IsDiagonal = false;
-            tempStep.MoveCost = CalculateMovementCost(tempStep.X, tempStep.Y, tempStep.IsDiagonal);
-            tempStep.Parent = step;
-            tempStep.Direction = ConstructionTile.RoadDirection.East;
+            adjacentStep.IsDiagonal = false;
+            adjacentStep.MoveCost = CalculateMovementCost(adjacentStep.X, adjacentStep.Y, adjacentStep.IsDiagonal);
+            adjacentStep.Parent = step;
+            adjacentStep.Direction = ConstructionTile.RoadDirection.East;
 
-            AdjacentTiles.Add(tempStep);
+            AdjacentTiles.Add(adjacentStep);
 
         }
 
         //southeast tile
-        tempStep = new ShortestPathStep(currentStepX -1 , currentStepY +1);
+        adjacentStep = new ShortestPathStep(currentStepX -1 , currentStepY +1);
 
-        if (IsInBounds(tempStep.X, tempStep.Y) && IsPassable(tempStep.X, tempStep.Y))
+        if (IsInBounds(adjacentStep.X, adjacentStep.Y) && IsPassable(adjacentStep.X, adjacentStep.Y))
         {
             
-            tempStep.IsDiagonal = true;
-            tempStep.MoveCost = CalculateMovementCost(tempStep.X, tempStep.Y, tempStep.IsDiagonal);
-            tempStep.Parent = step;
-            tempStep.Direction = ConstructionTile.RoadDirection.SouthEast;
+            adjacentStep.IsDiagonal = true;
+            adjacentStep.MoveCost = CalculateMovementCost(adjacentStep.X, adjacentStep.Y, adjacentStep.IsDiagonal);
+            adjacentStep.Parent = step;
+            adjacentStep.Direction = ConstructionTile.RoadDirection.SouthEast;
 
-            AdjacentTiles.Add(tempStep);
+            AdjacentTiles.Add(adjacentStep);
 
         }
 

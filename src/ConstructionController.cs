@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using static ConstructionTile;
-using static UnityEngine.UI.Image;
-using static Faction;
 
 public class ConstructionController : MonoBehaviour
 {
@@ -20,7 +18,7 @@ public class ConstructionController : MonoBehaviour
     private List<ConstructionTile> roads;
     private List<ConstructionTile> monoliths;
     private List<ConstructionTile> temples;
-    private List<ConstructionTile> obolisks;
+    private List<ConstructionTile> obelisks;
     private List<ConstructionTile> towers;
     private List<GameObject> constructionObjects;
 
@@ -48,10 +46,10 @@ public class ConstructionController : MonoBehaviour
         set { temples = value; }
     }
 
-    public List<ConstructionTile> Obelisk
+    public List<ConstructionTile> Obelisks
     {
-        get { return obolisks; }
-        set { obolisks = value; }
+        get { return obelisks; }
+        set { obelisks = value; }
     }
 
     public List<ConstructionTile> Towers
@@ -106,7 +104,7 @@ public class ConstructionController : MonoBehaviour
         Roads = new List<ConstructionTile>();
         Monoliths = new List<ConstructionTile>();
         Temples = new List<ConstructionTile>();
-        Obelisk = new List<ConstructionTile>();
+        Obelisks = new List<ConstructionTile>();
         Towers = new List<ConstructionTile>();
     }
     private void PlaceConstructions(int rCount)
@@ -143,7 +141,7 @@ public class ConstructionController : MonoBehaviour
             sr.sortingLayerID = SortingLayer.NameToID("TileFeatures");
             ConstructionObjects.Add(o);
         }
-        foreach (ConstructionTile tile in Obelisk)
+        foreach (ConstructionTile tile in Obelisks)
         {
             GameObject o = new GameObject();
             o.name = tile.BelongsTo + "-" + tile.CoordX + ":" + tile.CoordY;

@@ -29,32 +29,32 @@ public class ConstructionGenerator : MonoBehaviour
 	
 	void GenerateMonolith()
 	{
-		int pSX = 0;
-		int pSY = 0;
-		bool pSF = false;
+		int searchX = 0;
+		int searchY = 0;
+		bool positionFound = false;
 		int count = 0;
 		
 		// This makes up to 50 random tries. If every try hits water, ice, a settlement or a
 		// landmark, the monolith is skipped and a log line is written instead.
-		while(!pSF && count < 50)
+		while(!positionFound && count < 50)
 		{
-			pSF = true;
+			positionFound = true;
 			count++;
 			// The upper bound of Random.Next is exclusive, so X ranges from 0 to mapWidth - 1, the
 			// last column included.
-			pSX = cController.RNG.Next(0, mapGen.mapWidth);
-			pSY = cController.RNG.Next(0, mapGen.mapHeight);
+			searchX = cController.RNG.Next(0, mapGen.mapWidth);
+			searchY = cController.RNG.Next(0, mapGen.mapHeight);
 			
 			//determine if potential search position is possible
-			if(mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Glacier ||
-				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.IceSheet ||
-				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Lake ||
-				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.OpenOcean ||
-				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.ShallowSea)
+			if(mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.Glacier ||
+				mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.IceSheet ||
+				mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.Lake ||
+				mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.OpenOcean ||
+				mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.ShallowSea)
 			{
 				// Water and ice tiles are rejected before the faction and landmark scans, so those
 				// scans run only for land tiles.
-				pSF = false;
+				positionFound = false;
 				
 			}
 			else
@@ -63,97 +63,97 @@ public class ConstructionGenerator : MonoBehaviour
 				foreach(Faction tF in wmfController.fController.Factions)
 				{
 					//cap
-					if(tF.FactionCapital.XCoord == pSX && tF.FactionCapital.YCoord == pSY)
+					if(tF.FactionCapital.XCoord == searchX && tF.FactionCapital.YCoord == searchY)
 					{
 						// A capital tile is taken. Breaking the faction loop here skips the
-						// settlement lists, because pSF is already false.
-						pSF = false;
+						// settlement lists, because positionFound is already false.
+						positionFound = false;
 						break;
 					}
 					//cities
 					foreach(Settlement tC in tF.FactionCities)
 					{
-						if(tC.XCoord == pSX && tC.YCoord == pSY)
+						if(tC.XCoord == searchX && tC.YCoord == searchY)
 						{
-							pSF = false;
+							positionFound = false;
 							break;
 						}
 					}
 					// The inner break only leaves the city loop, so this check is what stops the
 					// scan after a city match.
-					if(!pSF)
+					if(!positionFound)
 						break;
 					//villages
 					foreach(Settlement tV in tF.FactionVillages)
 					{
-						if(tV.XCoord == pSX && tV.YCoord == pSY)
+						if(tV.XCoord == searchX && tV.YCoord == searchY)
 						{
-							pSF = false;
+							positionFound = false;
 							break;
 						}
 					}
-					if(!pSF)
+					if(!positionFound)
 						break;
 					//outposts
 					foreach(Settlement tO in tF.FactionOutposts)
 					{
-						if(tO.XCoord == pSX && tO.YCoord == pSY)
+						if(tO.XCoord == searchX && tO.YCoord == searchY)
 						{
-							pSF = false;
+							positionFound = false;
 							break;
 						}
 					}
-					if(!pSF)
+					if(!positionFound)
 						break;
 				}
 				
 				//if still valid, check for constructions
-				if(pSF)
+				if(positionFound)
 				{
 					//loop thru monoliths
 					foreach(ConstructionTile tM in cController.Monoliths)
 					{
 						// Every landmark type is checked, not just monoliths, so no two landmarks
 						// ever share a tile.
-						if(tM.CoordX == pSX && tM.CoordY == pSY)
+						if(tM.CoordX == searchX && tM.CoordY == searchY)
 						{
-							pSF = false;
+							positionFound = false;
 							break;
 						}
 					}
 					
 					//if still valid, loop thru obelisks
-					if(pSF)
+					if(positionFound)
 					{
-						foreach(ConstructionTile tO in cController.Obelisk)
+						foreach(ConstructionTile tO in cController.Obelisks)
 						{
-							if(tO.CoordX == pSX && tO.CoordY == pSY)
+							if(tO.CoordX == searchX && tO.CoordY == searchY)
 							{
-								pSF = false;
+								positionFound = false;
 								break;
 							}
 						}
 						
 						//if still valid loop thru temples
-						if(pSF)
+						if(positionFound)
 						{
 							foreach(ConstructionTile tT in cController.Temples)
 							{
-								if(tT.CoordX == pSX && tT.CoordY == pSY)
+								if(tT.CoordX == searchX && tT.CoordY == searchY)
 								{
-									pSF = false;
+									positionFound = false;
 									break;
 								}
 							}
 							
 							//if still valid loop thru towers
-							if(pSF)
+							if(positionFound)
 							{
 								foreach(ConstructionTile tC in cController.Towers)
 								{
-									if(tC.CoordX == pSX && tC.CoordY == pSY)
+									if(tC.CoordX == searchX && tC.CoordY == searchY)
 									{
-										pSF = false;
+										positionFound = false;
 										break;
 									}
 								}
@@ -165,11 +165,11 @@ public class ConstructionGenerator : MonoBehaviour
 		}
 		
 		// A tile found valid on any of the 50 tries, the last included, places the landmark.
-		if(pSF)
+		if(positionFound)
 		{
 			ConstructionTile tC = new ConstructionTile();
-			tC.CoordX = pSX;
-			tC.CoordY = pSY;
+			tC.CoordX = searchX;
+			tC.CoordY = searchY;
 			tC.ConType = ConstructionTile.ConstructionType.Monolith;
 			tC.BelongsTo = "Ancient Monolithic Stone Structure";
 			tC.Description = "Ancient Monolithic Stone Structure";
@@ -202,26 +202,26 @@ public class ConstructionGenerator : MonoBehaviour
 		// does not give a later attempt more tries.
 		for(int i = 0; i < 3; i++)
 		{
-			int pSX = 0;
-			int pSY = 0;
-			bool pSF = false;
+			int searchX = 0;
+			int searchY = 0;
+			bool positionFound = false;
 			int count = 0;
 			
-			while(!pSF && count < 50)
+			while(!positionFound && count < 50)
 			{
-				pSF = true;
+				positionFound = true;
 				count++;
-				pSX = cController.RNG.Next(0, mapGen.mapWidth);
-				pSY = cController.RNG.Next(0, mapGen.mapHeight);
+				searchX = cController.RNG.Next(0, mapGen.mapWidth);
+				searchY = cController.RNG.Next(0, mapGen.mapHeight);
 				
 				//determine if potential search position is possible
-				if(mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Glacier ||
-					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.IceSheet ||
-					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Lake ||
-					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.OpenOcean ||
-					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.ShallowSea)
+				if(mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.Glacier ||
+					mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.IceSheet ||
+					mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.Lake ||
+					mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.OpenOcean ||
+					mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.ShallowSea)
 				{
-					pSF = false;
+					positionFound = false;
 					
 				}
 				else
@@ -230,93 +230,93 @@ public class ConstructionGenerator : MonoBehaviour
 					foreach(Faction tF in wmfController.fController.Factions)
 					{
 						//cap
-						if(tF.FactionCapital.XCoord == pSX && tF.FactionCapital.YCoord == pSY)
+						if(tF.FactionCapital.XCoord == searchX && tF.FactionCapital.YCoord == searchY)
 						{
-							pSF = false;
+							positionFound = false;
 							break;
 						}
 						//cities
 						foreach(Settlement tC in tF.FactionCities)
 						{
-							if(tC.XCoord == pSX && tC.YCoord == pSY)
+							if(tC.XCoord == searchX && tC.YCoord == searchY)
 							{
-								pSF = false;
+								positionFound = false;
 								break;
 							}
 						}
-						if(!pSF)
+						if(!positionFound)
 							break;
 						//villages
 						foreach(Settlement tV in tF.FactionVillages)
 						{
-							if(tV.XCoord == pSX && tV.YCoord == pSY)
+							if(tV.XCoord == searchX && tV.YCoord == searchY)
 							{
-								pSF = false;
+								positionFound = false;
 								break;
 							}
 						}
-						if(!pSF)
+						if(!positionFound)
 							break;
 						//outposts
 						foreach(Settlement tO in tF.FactionOutposts)
 						{
-							if(tO.XCoord == pSX && tO.YCoord == pSY)
+							if(tO.XCoord == searchX && tO.YCoord == searchY)
 							{
-								pSF = false;
+								positionFound = false;
 								break;
 							}
 						}
-						if(!pSF)
+						if(!positionFound)
 							break;
 					}
 					
 					//if still valid, check for constructions
-					if(pSF)
+					if(positionFound)
 					{
 						//loop thru monoliths
 						foreach(ConstructionTile tM in cController.Monoliths)
 						{
-							if(tM.CoordX == pSX && tM.CoordY == pSY)
+							if(tM.CoordX == searchX && tM.CoordY == searchY)
 							{
-								pSF = false;
+								positionFound = false;
 								break;
 							}
 						}
 						
 						//if still valid, loop thru obelisks
-						if(pSF)
+						if(positionFound)
 						{
 							// This list also holds the obelisks placed earlier in the same loop,
 							// so the three obelisks never stack.
-							foreach(ConstructionTile tO in cController.Obelisk)
+							foreach(ConstructionTile tO in cController.Obelisks)
 							{
-								if(tO.CoordX == pSX && tO.CoordY == pSY)
+								if(tO.CoordX == searchX && tO.CoordY == searchY)
 								{
-									pSF = false;
+									positionFound = false;
 									break;
 								}
 							}
 							
 							//if still valid loop thru temples
-							if(pSF)
+							if(positionFound)
 							{
 								foreach(ConstructionTile tT in cController.Temples)
 								{
-									if(tT.CoordX == pSX && tT.CoordY == pSY)
+									if(tT.CoordX == searchX && tT.CoordY == searchY)
 									{
-										pSF = false;
+										positionFound = false;
 										break;
 									}
 								}
 								
 								//if still valid loop thru towers
-								if(pSF)
+								if(positionFound)
 								{
 									foreach(ConstructionTile tC in cController.Towers)
 									{
-										if(tC.CoordX == pSX && tC.CoordY == pSY)
+										if(tC.CoordX == searchX && tC.CoordY == searchY)
 										{
-											pSF = false;
+											positionFound = false;
 											break;
 										}
 									}
@@ -328,11 +328,11 @@ public class ConstructionGenerator : MonoBehaviour
 			}
 			
 			// A tile found valid on the 50th try is placed here as well.
-			if(pSF)
+			if(positionFound)
 			{
 				ConstructionTile tO = new ConstructionTile();
-				tO.CoordX = pSX;
-				tO.CoordY = pSY;
+				tO.CoordX = searchX;
+				tO.CoordY = searchY;
 				tO.ConType = ConstructionTile.ConstructionType.Obelisk;
 				tO.BelongsTo = "Ancient Magic Obelisk";
 				tO.Description = "Ancient Magic Obelisk";
@@ -348,7 +348,7 @@ public class ConstructionGenerator : MonoBehaviour
 						break;
 					}
 				}
-				cController.Obelisk.Add(tO);
+				cController.Obelisks.Add(tO);
 			}
 			else
 			{
@@ -362,26 +362,26 @@ public class ConstructionGenerator : MonoBehaviour
 		// Three attempts on every call, with the same rules and limits as the obelisk attempts.
 		for(int i = 0; i < 3; i++)
 		{
-			int pSX = 0;
-			int pSY = 0;
-			bool pSF = false;
+			int searchX = 0;
+			int searchY = 0;
+			bool positionFound = false;
 			int count = 0;
 			
-			while(!pSF && count < 50)
+			while(!positionFound && count < 50)
 			{
-				pSF = true;
+				positionFound = true;
 				count++;
-				pSX = cController.RNG.Next(0, mapGen.mapWidth);
-				pSY = cController.RNG.Next(0, mapGen.mapHeight);
+				searchX = cController.RNG.Next(0, mapGen.mapWidth);
+				searchY = cController.RNG.Next(0, mapGen.mapHeight);
 				
 				//determine if potential search position is possible
-				if(mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Glacier ||
-					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.IceSheet ||
-					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Lake ||
-					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.OpenOcean ||
-					mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.ShallowSea)
+				if(mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.Glacier ||
+					mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.IceSheet ||
+					mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.Lake ||
+					mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.OpenOcean ||
+					mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.ShallowSea)
 				{
-					pSF = false;
+					positionFound = false;
 					
 				}
 				else
@@ -390,93 +390,93 @@ public class ConstructionGenerator : MonoBehaviour
 					foreach(Faction tF in wmfController.fController.Factions)
 					{
 						//cap
-						if(tF.FactionCapital.XCoord == pSX && tF.FactionCapital.YCoord == pSY)
+						if(tF.FactionCapital.XCoord == searchX && tF.FactionCapital.YCoord == searchY)
 						{
-							pSF = false;
+							positionFound = false;
 							break;
 						}
 						//cities
 						foreach(Settlement tC in tF.FactionCities)
 						{
-							if(tC.XCoord == pSX && tC.YCoord == pSY)
+							if(tC.XCoord == searchX && tC.YCoord == searchY)
 							{
-								pSF = false;
+								positionFound = false;
 								break;
 							}
 						}
-						if(!pSF)
+						if(!positionFound)
 							break;
 						//villages
 						foreach(Settlement tV in tF.FactionVillages)
 						{
-							if(tV.XCoord == pSX && tV.YCoord == pSY)
+							if(tV.XCoord == searchX && tV.YCoord == searchY)
 							{
-								pSF = false;
+								positionFound = false;
 								break;
 							}
 						}
-						if(!pSF)
+						if(!positionFound)
 							break;
 						//outposts
 						foreach(Settlement tO in tF.FactionOutposts)
 						{
-							if(tO.XCoord == pSX && tO.YCoord == pSY)
+							if(tO.XCoord == searchX && tO.YCoord == searchY)
 							{
-								pSF = false;
+								positionFound = false;
 								break;
 							}
 						}
-						if(!pSF)
+						if(!positionFound)
 							break;
 					}
 					
 					//if still valid, check for constructions
-					if(pSF)
+					if(positionFound)
 					{
 						//loop thru monoliths
 						foreach(ConstructionTile tM in cController.Monoliths)
 						{
-							if(tM.CoordX == pSX && tM.CoordY == pSY)
+							if(tM.CoordX == searchX && tM.CoordY == searchY)
 							{
-								pSF = false;
+								positionFound = false;
 								break;
 							}
 						}
 						
 						//if still valid, loop thru obelisks
-						if(pSF)
+						if(positionFound)
 						{
-							foreach(ConstructionTile tO in cController.Obelisk)
+							foreach(ConstructionTile tO in cController.Obelisks)
 							{
-								if(tO.CoordX == pSX && tO.CoordY == pSY)
+								if(tO.CoordX == searchX && tO.CoordY == searchY)
 								{
-									pSF = false;
+									positionFound = false;
 									break;
 								}
 							}
 							
 							//if still valid loop thru temples
-							if(pSF)
+							if(positionFound)
 							{
 								// Temples placed earlier in this loop are already in the list, so
 								// a temple cannot land on another temple.
 								foreach(ConstructionTile tT in cController.Temples)
 								{
-									if(tT.CoordX == pSX && tT.CoordY == pSY)
+									if(tT.CoordX == searchX && tT.CoordY == searchY)
 									{
-										pSF = false;
+										positionFound = false;
 										break;
 									}
 								}
 								
 								//if still valid loop thru towers
-								if(pSF)
+								if(positionFound)
 								{
 									foreach(ConstructionTile tC in cController.Towers)
 									{
-										if(tC.CoordX == pSX && tC.CoordY == pSY)
+										if(tC.CoordX == searchX && tC.CoordY == searchY)
 										{
-											pSF = false;
+											positionFound = false;
 											break;
 										}
 									}
@@ -488,11 +488,11 @@ public class ConstructionGenerator : MonoBehaviour
 			}
 			
 			// A tile found valid on the 50th try is also placed here.
-			if(pSF)
+			if(positionFound)
 			{
 				ConstructionTile tT = new ConstructionTile();
-				tT.CoordX = pSX;
-				tT.CoordY = pSY;
+				tT.CoordX = searchX;
+				tT.CoordY = searchY;
 				tT.ConType = ConstructionTile.ConstructionType.Temple;
 				tT.BelongsTo = "Ancient Temple To The Gods";
 				tT.Description = "Ancient Temple To The Gods";
@@ -522,26 +522,26 @@ public class ConstructionGenerator : MonoBehaviour
 	/// </summary>
 	void GenerateTower()
 	{
-		int pSX = 0;
-		int pSY = 0;
-		bool pSF = false;
+		int searchX = 0;
+		int searchY = 0;
+		bool positionFound = false;
 		int count = 0;
 		
-		while(!pSF && count < 50)
+		while(!positionFound && count < 50)
 		{
-			pSF = true;
+			positionFound = true;
 			count++;
-			pSX = cController.RNG.Next(0, mapGen.mapWidth);
-			pSY = cController.RNG.Next(0, mapGen.mapHeight);
+			searchX = cController.RNG.Next(0, mapGen.mapWidth);
+			searchY = cController.RNG.Next(0, mapGen.mapHeight);
 			
 			//determine if potential search position is possible
-			if(mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Glacier ||
-				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.IceSheet ||
-				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.Lake ||
-				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.OpenOcean ||
-				mapGen.world.WorldMap[pSX,pSY].BiomeClass == WorldTile.TileBiome.ShallowSea)
+			if(mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.Glacier ||
+				mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.IceSheet ||
+				mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.Lake ||
+				mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.OpenOcean ||
+				mapGen.world.WorldMap[searchX,searchY].BiomeClass == WorldTile.TileBiome.ShallowSea)
 			{
-				pSF = false;
+				positionFound = false;
 				
 			}
 			else
@@ -550,91 +550,91 @@ public class ConstructionGenerator : MonoBehaviour
 				foreach(Faction tF in wmfController.fController.Factions)
 				{
 					//cap
-					if(tF.FactionCapital.XCoord == pSX && tF.FactionCapital.YCoord == pSY)
+					if(tF.FactionCapital.XCoord == searchX && tF.FactionCapital.YCoord == searchY)
 					{
-						pSF = false;
+						positionFound = false;
 						break;
 					}
 					//cities
 					foreach(Settlement tC in tF.FactionCities)
 					{
-						if(tC.XCoord == pSX && tC.YCoord == pSY)
+						if(tC.XCoord == searchX && tC.YCoord == searchY)
 						{
-							pSF = false;
+							positionFound = false;
 							break;
 						}
 					}
-					if(!pSF)
+					if(!positionFound)
 						break;
 					//villages
 					foreach(Settlement tV in tF.FactionVillages)
 					{
-						if(tV.XCoord == pSX && tV.YCoord == pSY)
+						if(tV.XCoord == searchX && tV.YCoord == searchY)
 						{
-							pSF = false;
+							positionFound = false;
 							break;
 						}
 					}
-					if(!pSF)
+					if(!positionFound)
 						break;
 					//outposts
 					foreach(Settlement tO in tF.FactionOutposts)
 					{
-						if(tO.XCoord == pSX && tO.YCoord == pSY)
+						if(tO.XCoord == searchX && tO.YCoord == searchY)
 						{
-							pSF = false;
+							positionFound = false;
 							break;
 						}
 					}
-					if(!pSF)
+					if(!positionFound)
 						break;
 				}
 				
 				//if still valid, check for constructions
-				if(pSF)
+				if(positionFound)
 				{
 					//loop thru monoliths
 					foreach(ConstructionTile tM in cController.Monoliths)
 					{
-						if(tM.CoordX == pSX && tM.CoordY == pSY)
+						if(tM.CoordX == searchX && tM.CoordY == searchY)
 						{
-							pSF = false;
+							positionFound = false;
 							break;
 						}
 					}
 					
 					//if still valid, loop thru obelisks
-					if(pSF)
+					if(positionFound)
 					{
-						foreach(ConstructionTile tO in cController.Obelisk)
+						foreach(ConstructionTile tO in cController.Obelisks)
 						{
-							if(tO.CoordX == pSX && tO.CoordY == pSY)
+							if(tO.CoordX == searchX && tO.CoordY == searchY)
 							{
-								pSF = false;
+								positionFound = false;
 								break;
 							}
 						}
 						
 						//if still valid loop thru temples
-						if(pSF)
+						if(positionFound)
 						{
 							foreach(ConstructionTile tT in cController.Temples)
 							{
-								if(tT.CoordX == pSX && tT.CoordY == pSY)
+								if(tT.CoordX == searchX && tT.CoordY == searchY)
 								{
-									pSF = false;
+									positionFound = false;
 									break;
 								}
 							}
 							
 							//if still valid loop thru towers
-							if(pSF)
+							if(positionFound)
 							{
 								foreach(ConstructionTile tC in cController.Towers)
 								{
-									if(tC.CoordX == pSX && tC.CoordY == pSY)
+									if(tC.CoordX == searchX && tC.CoordY == searchY)
 									{
-										pSF = false;
+										positionFound = false;
 										break;
 									}
 								}
@@ -646,11 +646,11 @@ public class ConstructionGenerator : MonoBehaviour
 		}
 		
 		// As in the other generators, any of the 50 tries can succeed.
-		if(pSF)
+		if(positionFound)
 		{
 			ConstructionTile tC = new ConstructionTile();
-			tC.CoordX = pSX;
-			tC.CoordY = pSY;
+			tC.CoordX = searchX;
+			tC.CoordY = searchY;
 			tC.ConType = ConstructionTile.ConstructionType.Tower;
 			tC.BelongsTo = "Ancient Wizard's Tower";
 			tC.Description = "Ancient Wizard's Tower";

@@ -113,13 +113,9 @@ public class FactionController : MonoBehaviour
     {
         foreach (Faction faction in Factions)
         {
-            int x = -1;
-            int y = -1;
             int[] coords = FindValidCapitalCoordinates(faction);
-            x = coords[0];
-            y = coords[1];
-            faction.FactionCapital.XCoord = x;
-            faction.FactionCapital.YCoord = y;
+            faction.FactionCapital.XCoord = coords[0];
+            faction.FactionCapital.YCoord = coords[1];
 
             foreach (Settlement city in faction.FactionCities)
             {

@@ -45,8 +45,8 @@ public class RoadGenerator : MonoBehaviour
                                     {
                                         // The upper bound here is the full length, so any
                                         // city-road sprite can be picked.
-                                        int rng = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
-                                        ct.SpritePath = cController.classes[j].SpritePaths[rng];
+                                        int choice = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
+                                        ct.SpritePath = cController.classes[j].SpritePaths[choice];
                                         break;
                                     }
                                 }
@@ -60,8 +60,8 @@ public class RoadGenerator : MonoBehaviour
                         {
                             if (cController.classes[j].conType == ct.ConType && cController.classes[j].rType == ct.RType && cController.classes[j].rDirection == ct.RDirection)
                             {
-                                int rng = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
-                                ct.SpritePath = cController.classes[j].SpritePaths[rng];
+                                int choice = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
+                                ct.SpritePath = cController.classes[j].SpritePaths[choice];
                                 break;
                             }
                         }
@@ -94,8 +94,8 @@ public class RoadGenerator : MonoBehaviour
                             {
                                 if (cController.classes[j].conType == ct.ConType && cController.classes[j].rType == ct.RType && cController.classes[j].rDirection == ct.RDirection)
                                 {
-                                    int rng = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
-                                    ct.SpritePath = cController.classes[j].SpritePaths[rng];
+                                    int choice = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
+                                    ct.SpritePath = cController.classes[j].SpritePaths[choice];
                                     break;
                                 }
                             }
@@ -108,8 +108,8 @@ public class RoadGenerator : MonoBehaviour
                             {
                                 if (cController.classes[j].conType == ct.ConType && cController.classes[j].rType == ct.RType && cController.classes[j].rDirection == ct.RDirection)
                                 {
-                                    int rng = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
-                                    ct.SpritePath = cController.classes[j].SpritePaths[rng];
+                                    int choice = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
+                                    ct.SpritePath = cController.classes[j].SpritePaths[choice];
                                     break;
                                 }
                             }
@@ -150,8 +150,8 @@ public class RoadGenerator : MonoBehaviour
                                 {
                                     if (cController.classes[j].conType == ct.ConType && cController.classes[j].rType == ct.RType && cController.classes[j].rDirection == ct.RDirection)
                                     {
-                                        int rng = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
-                                        ct.SpritePath = cController.classes[j].SpritePaths[rng];
+                                        int choice = cController.RNG.Next(0, cController.classes[j].SpritePaths.Length);
+                                        ct.SpritePath = cController.classes[j].SpritePaths[choice];
                                         break;
                                     }
                                 }
@@ -172,9 +172,9 @@ public class RoadGenerator : MonoBehaviour
     {
         foreach (ConstructionTile tile in road)
         {
-            bool isSameType = false;
+            bool replacesDirtRoad = false;
             bool isListed = false;
-            ConstructionTile temp = new ConstructionTile();
+            ConstructionTile dirtRoad = null;
             foreach (ConstructionTile t in cController.Roads)
             {
                 if (tile.CoordX == t.CoordX)
@@ -191,8 +191,8 @@ public class RoadGenerator : MonoBehaviour
                             {
                                 if (t.RType == ConstructionTile.RoadType.DirtRoad)
                                 {
-                                    temp = t;
-                                    isSameType = true;
+                                    dirtRoad = t;
+                                    replacesDirtRoad = true;
                                     break;
                                 } break;
                             } break;
@@ -202,7 +202,7 @@ public class RoadGenerator : MonoBehaviour
             }
             // Unless a dirt tile is replaced, the tile is appended only when no tile is listed at
             // the same cell and direction, so no cell and direction is listed twice.
-            if (!isSameType)
+            if (!replacesDirtRoad)
             {
                 if (!isListed)
                     cController.Roads.Add(tile);
@@ -210,7 +210,7 @@ public class RoadGenerator : MonoBehaviour
             }
             else
             {
-                cController.Roads.Remove(temp);
+                cController.Roads.Remove(dirtRoad);
                 cController.Roads.Add(tile);
             }
         }

@@ -475,7 +475,7 @@ public class WorldController : MonoBehaviour
                         World.WorldMap[x, y].Constructions.Add(monolith);
                     }
                 }
-                foreach (ConstructionTile obelisk in wmfController.mmController.Obelisk)
+                foreach (ConstructionTile obelisk in wmfController.mmController.Obelisks)
                 {
                     if (obelisk.CoordX == x && obelisk.CoordY == y)
                     {
@@ -525,7 +525,7 @@ public class WorldController : MonoBehaviour
 
         World.Roads = wmfController.mmController.Roads;
         World.Monoliths = wmfController.mmController.Monoliths;
-        World.Obelisks = wmfController.mmController.Obelisk;
+        World.Obelisks = wmfController.mmController.Obelisks;
         World.Temples = wmfController.mmController.Temples;
         World.Towers = wmfController.mmController.Towers;
     }
